@@ -1,0 +1,8 @@
+using LitJson;
+
+public class AppServiceRequest : MyModel{
+	public AppServiceRequest()
+	{
+	}
+
+}

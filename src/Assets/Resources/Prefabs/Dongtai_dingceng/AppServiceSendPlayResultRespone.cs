@@ -1,0 +1,12 @@
+using LitJson;
+
+public class AppServiceSendPlayResultRespone : MyResultFromServerModel{
+	public AppServiceSendPlayResultRespone()
+	{
+	}
+
+	protected override void fillWithResultData(JsonData jData)
+	{
+		base.fillWithResultData(jData);
+	}
+}

@@ -1,0 +1,16 @@
+using LitJson;
+
+public class AppServiceSetPkMatchInformationReadRequest : AppServiceRequest{
+	public string match_id;
+	public string user_id;
+	public AppServiceSetPkMatchInformationReadRequest()
+	{
+	}
+
+	public override void fillWithJsonData(JsonData jData)
+	{
+		base.fillWithJsonData(jData);
+		setFieldFromJsonData<string>("match_id", jData);
+		setFieldFromJsonData<string>("user_id", jData);
+	}
+}

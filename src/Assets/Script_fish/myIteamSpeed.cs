@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MyIteamSpeed : MyIteam {
+
+	public int number;
+	public float addEngine;
+
+
+}

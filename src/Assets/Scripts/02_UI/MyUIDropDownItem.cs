@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class MyUIDropDownItem : MonoBehaviour
+{
+    public UILabel text;
+
+    public UISprite sep;
+}

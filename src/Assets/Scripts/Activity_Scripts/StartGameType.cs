@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class StartGameType : MonoBehaviour {
+	public StartGameChooseType mType;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LevelSituationProperty : MonoBehaviour 
+{
+    public LevelSCreateMdoel lscModel;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+public class BetItem:MonoBehaviour
+{
+	public int BetId;
+
+	public CompititionGroupModel Model;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class UserGameFeatureInfoModel {
+
+	public int state;
+	public string msg;
+	public UserGameFeatureInfoModel ()
+	{
+	}
+}

@@ -1,0 +1,7 @@
+using System.Collections;
+
+public class CCAnnouncementItem
+{
+	public int		ListCount;
+	public ArrayList		ListGetAnnouncementListModel;
+}

@@ -1,0 +1,5 @@
+public class CCFireCopilot
+{
+	public string			strCopilotID;
+	public string			strCopilotPk;
+}

@@ -1,0 +1,7 @@
+using System.Collections;
+
+public class CCarPartList
+{
+	public int     ListCount;
+	public ArrayList ListMyCarPartModel;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CClickBuyItem
+{
+	public string			Pk;
+	public int				Num;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+
+
+public class LoginPanelType : MonoBehaviour {
+
+    public EnumLoginPanelType PanelType;
+}

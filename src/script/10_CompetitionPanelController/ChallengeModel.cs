@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class ChallengeModel : MonoBehaviour {
+
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+
+
+}

@@ -1,0 +1,7 @@
+	
+public class MyCarDataListModel
+{
+	public CarModel userCarModel;
+	
+	public ShopCarItemListModel shopCarModel;
+}
