@@ -451,6 +451,7 @@ public class MyUI : MonoBehaviour
 
 	public enum MyGameTeachType{
 		TeachHit=0,
+		TeachGoodNew=TeachHit,//碰撞教学：显示继续按钮（带提示时点继续关闭提示）
 		TeachSuccessHit=1,
 		TeachFailHit=2,
 		TeachShot=3,

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using MyTools;
+using static MyTools;
 using LitJson;
 
 public class UIController : MonoBehaviour {
@@ -1311,6 +1311,18 @@ public class UIController : MonoBehaviour {
 	#endregion
 	
 	#region for checking alert
+	//styleIndex: 1 loading, 3 alert; btnCount: buttons of the alert
+	public enum CheckingType{ Loading = 1, Checking = 3 };
+	public static class CheckingBtnSelectNum{ public const int OneBtn = 1, TwoBtn = 2; }
+	public static class CheckingBtnMode{ public const int none = 1, alert = 3; }
+	public static class CheckingDateMode{ public const int dataWait = 2, buttonWait = 1; }
+	public const int kShowCheckingType_Loading = 1, kShowCheckingType_Warning = 3;
+	public const int kShowCheckingButtonType_None = 0, kShowCheckingButtonType_Ok = 1;
+	
+	public void showCheckingUI(){
+		showCheckingUI(string.Empty, kShowCheckingType_Loading, CheckingDateMode.dataWait, null, string.Empty);
+	}
+	
 	public void showCheckingUI(string content, int styleIndex, int btnCount = 2, string[] btnTits = null, string tit = ""){
 		//down: open the simple alert
 		MyAlertController mAlert;

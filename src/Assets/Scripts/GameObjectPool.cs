@@ -81,6 +81,11 @@ public class GameObjectPool
    * 
    * @param count to prepopulate
    */
+  public void PrePopulate (int count)
+  {
+    PrePopulate(count, 0);
+  }
+
   public void PrePopulate (int count, int maxCount)
   {
     if (maxCount > 0) {

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using MyTools;
+using static MyTools;
 
 /// <summary>
 /// 操作车体移动的类

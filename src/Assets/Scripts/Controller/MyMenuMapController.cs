@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using MyTools;
+using static MyTools;
 
 public class MyMenuMapController : MonoBehaviour 
 {

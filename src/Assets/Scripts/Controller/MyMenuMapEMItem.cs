@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using MyTools;
+using static MyTools;
 
 public class MyMenuMapEMItem : MonoBehaviour 
 {

@@ -774,14 +774,14 @@ public class MainController : MonoBehaviour
 
     public bool getCarByPk(string pk)
     {
-        CarListModel vCarListModel = AppUserDataManager.curUserCarList();
+        AppUserCarList vCarListModel = AppUserDataManager.curUserCarList();
 
         return vCarListModel.getMaxLevelCarByPk(pk);
     }
 
     public bool getCarById(string id)
     {
-        CarListModel vCarListModel = AppUserDataManager.curUserCarList();
+        AppUserCarList vCarListModel = AppUserDataManager.curUserCarList();
 
         CarModel tCarInfo = vCarListModel.getCarModelById(id);
         if (tCarInfo != null)
@@ -817,7 +817,7 @@ public class MainController : MonoBehaviour
 
         CopilotEffectCarPropertyModel vCopilotProperty;
         CopilotInfoModel vCopilotInfo;
-        CopilotListModel vCopilotList = AppUserDataManager.curUserCopilotList();
+        AppUserCopilotList vCopilotList = AppUserDataManager.curUserCopilotList();
         MyCopilotItemListModel vCopilotItem = vCopilotList.getCopilotByCarId(carModel.id);
         if (shopCarModel != null)
         {
@@ -931,6 +931,7 @@ public class MainController : MonoBehaviour
 
     public void backToLaunch()
     {
+        backToLaunchToCheckUser();
     }
 
     public void backToLaunchToCheckUser()

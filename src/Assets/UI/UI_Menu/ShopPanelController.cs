@@ -3,7 +3,7 @@ using System.Collections;
 using AppDataController;
 using URLSchemeUtil;
 using AppUtil;
-using MyTools;
+using static MyTools;
 using LitJson;
 
 public class MyMenuShopPanelController : MonoBehaviour {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 static class AppConst{
-	private const string AppConst_Api_head = "http://carapi.racegame.example/index.php";
+	private static readonly string AppConst_Api_head = System.Environment.GetEnvironmentVariable("APP_API_HEAD") ?? "http://carapi.racegame.example/index.php";
 
     public static string api_channel = "mm";
     public static string api_version = "1.0";

@@ -26,5 +26,6 @@ public class MyTools {
 		BehindLeft,
 		BehindRight
     }
+	public enum ItemClickType{ CompititionFinish, CompititionMine, Daoju }
 	
 }

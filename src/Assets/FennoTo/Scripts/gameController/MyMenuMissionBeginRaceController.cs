@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using MyTools;
+using static MyTools;
 
 public class MyMenuMissionBeginRaceController : MonoBehaviour
 {

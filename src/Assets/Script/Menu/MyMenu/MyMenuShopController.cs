@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using MyTools;
+using static MyTools;
 
 using UnityEngine;
 using Defines;

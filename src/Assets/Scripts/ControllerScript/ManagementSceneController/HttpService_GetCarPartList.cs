@@ -1,5 +1,5 @@
 using UnityEngine;
-using AppActions;
+using static AppActions;
 
 /********************************************************************************
 * Data:03.09.2015                                                               *

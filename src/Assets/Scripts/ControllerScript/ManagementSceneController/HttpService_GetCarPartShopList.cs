@@ -1,5 +1,5 @@
 using UnityEngine;
-using AppActions;
+using static AppActions;
 using AppServices;
 
 public class HttpService_GetCarPartShopList1 : MonoBehaviour

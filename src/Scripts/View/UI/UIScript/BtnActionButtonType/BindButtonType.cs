@@ -1,6 +1,6 @@
 using UnityEngine;
 using AppServices;
-using AppActions;
+using static AppActions;
 
 public class BindButtonType : MonoBehaviour {
 

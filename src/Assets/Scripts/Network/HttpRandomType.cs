@@ -1,0 +1,6 @@
+//随机购买的类型
+public enum HttpRandomType
+{
+    Car,
+    Copilot,
+}

@@ -1,0 +1,12 @@
+//领奖物品的类型
+public enum GetRewardItemType
+{
+    Gold,
+    Gem,
+    Car,
+    Copilot,
+    Carpart,
+    prop,
+    goods,
+    tili,
+}

@@ -1,0 +1,7 @@
+//登录界面的显示方式
+public enum EnumLoginPanelType
+{
+    FirstStart,
+    LoginPanel,
+    Switch,
+}
