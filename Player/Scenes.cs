@@ -25,7 +25,7 @@ public static class Scenes
 		ui.startBtn.gameObject.SetActive(false);
 
 		ui.LoginPanel = Panel(go, "LoginPanel");
-		ui.LoginPanel.AddComponent<LoginPanelType>();
+		ui.LoginPanel.AddComponent<LoginPanelType>().PanelType = EnumLoginPanelType.LoginPanel;
 		ui.LoginPanelUserNameLabel = Child(ui.LoginPanel, "UserName").AddComponent<UIInput>();
 		ui.LoginPanelUserPasswordLabel = Child(ui.LoginPanel, "Password").AddComponent<UIInput>();
 		Button(ui.LoginPanel, "LoginButton", go, "OnLoginButtonClick").AddComponent<LoginButtonType>().CurrentButtonType = CurrentLoginButtonType.NetServiceLogin;

@@ -336,6 +336,7 @@ namespace GameServer
                     {
                         Need(R("udid") != "", "缺少设备号");
                         if (R("udid") != S(P, "udid")) NewGuest(R("udid"));
+                        if (R("udid").EndsWith("_test") && S(U, "name") == "") U["name"] = "test_" + Me;   // QA 测试用户: 直接有名字
                     }
                     bool named = S(U, "name") != "";
                     JsonObject present = null;

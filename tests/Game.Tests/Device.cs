@@ -1,8 +1,10 @@
 // The test device: the game server stand-in started in-process once, the game pointed at it, and a
 // fresh launch of the app (new data folder, statics as at start, scenes registered, scene 0 loaded).
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -10,12 +12,21 @@ using Xunit;
 
 public static class Device
 {
-	public static readonly GameServer.Server Server;
+	public static GameServer.Server Server { get; private set; }
 
 	static Device()
 	{
 		Server = GameServer.Server.Start();
 		Environment.SetEnvironmentVariable("APP_API_HEAD", Server.ApiHead);
+	}
+
+	// The server unreachable while `during` runs; it comes back afterwards with its seed data.
+	public static void ServerDown(Action during)
+	{
+		int port = Server.Port;
+		Server.Dispose();
+		try { during(); }
+		finally { Server = GameServer.Server.Start(port); }
 	}
 
 	// A first start of the app on a new device.
@@ -25,19 +36,39 @@ public static class Device
 		Relaunch();
 	}
 
-	// The app closed and started again on the same device: what it saved stays, its memory does not.
+	// The app closed and started again on the same device: what it saved stays, its memory does not
+	// (every static field of the game back to the value it had when the app first started).
 	public static void Relaunch()
 	{
 		Engine.Reset();
-		foreach (Type t in typeof(MyLaunch).Assembly.GetTypes())
+		if (statics == null)
 		{
-			if (t.ContainsGenericParameters) continue;
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			t.TypeInitializer?.Invoke(null, null);
+			statics = new List<(FieldInfo, object)>();
+			foreach (Type t in typeof(MyLaunch).Assembly.GetTypes())
+			{
+				if (t.ContainsGenericParameters) continue;
+				RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (!f.IsLiteral && !f.IsInitOnly) statics.Add((f, f.GetValue(null)));
+			}
 		}
+		foreach ((FieldInfo f, object value) in statics) f.SetValue(null, value);
 		Scenes.Register();
 		Engine.LoadScene(0);
+	}
+
+	static List<(FieldInfo, object)> statics;
+
+	// First start on a new device: quick play as a guest and give the nickname the server asks for.
+	public static void StartAsNamedGuest(string name = "Racer")
+	{
+		Install();
+		Until(() => Shown("LaunchUI/LoginPanel"), "the login panel");
+		Touch.Click("LaunchUI/LoginPanel/QuickPlayButton");
+		Until(() => Shown("LaunchUI/SerUserInfoPanel"), "the nickname panel");
+		Touch.Type("LaunchUI/SerUserInfoPanel/UserName", name);
+		Touch.Click("LaunchUI/SerUserInfoPanel/OkButton");
+		Until(LaunchTests.StartReady, "the start button");
 	}
 
 	// Frames until the condition holds, paced so that the server's replies arrive; fails the test when it
@@ -47,7 +78,7 @@ public static class Device
 		DateTime end = DateTime.Now.AddSeconds(15);
 		while (!condition())
 		{
-			Assert.True(DateTime.Now < end, "timed out waiting for " + what + "\n" + Touch.Screen());
+			Assert.True(DateTime.Now < end, "timed out waiting for " + what + "\n" + Touch.Screen() + string.Join("\n", Engine.Exceptions));
 			Engine.Frame();
 			System.Threading.Thread.Sleep(2);
 		}
