@@ -3,14 +3,14 @@
 // is a blank placeholder (see stubs/UnityEngine). Scene index = order of registration.
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
 	public static void Register()
 	{
 		Engine.RegisterScene("Launch", Launch);
-		Engine.RegisterScene("Menu", () => { });
-		Engine.RegisterScene("Loading", () => { });
-		Engine.RegisterScene("Game", () => { });
+		Engine.RegisterScene("Menu", Menu);
+		Engine.RegisterScene("Loading", Loading);
+		Engine.RegisterScene("Game", Game);
 	}
 
 	static void Launch()

@@ -1,0 +1,9 @@
+// The Game scene: the race.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static void Game()
+	{
+	}
+}
