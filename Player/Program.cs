@@ -1,5 +1,5 @@
 // The start: stands in for the Unity player on the device. It registers the game's scenes, loads
-// scene 0, runs frames, and between frames reads typed lines that stand for the touch screen:
+// scene 0 (or the scene named as its argument, as the editor would open it), runs frames, and between frames reads typed lines that stand for the touch screen:
 //   click <object path> [method] | type <object path> <text> | screen | wait <seconds> | quit
 using System;
 using System.Collections.Concurrent;
@@ -9,13 +9,13 @@ using UnityEngine;
 
 public static class Program
 {
-	public static int Main()
+	public static int Main(string[] args)
 	{
 		var lines = new BlockingCollection<string>();
 		new Thread(() => { string l; while ((l = Console.ReadLine()) != null) lines.Add(l); lines.CompleteAdding(); }) { IsBackground = true }.Start();
 
 		Scenes.Register();
-		Engine.LoadScene(0);
+		if (args.Length > 0) Engine.LoadScene(args[0]); else Engine.LoadScene(0);
 		while (!Engine.QuitRequested)
 		{
 			if (lines.TryTake(out string line, 0))

@@ -11,6 +11,7 @@ public static partial class Scenes
 		Engine.RegisterScene("Menu", Menu);
 		Engine.RegisterScene("Loading", Loading);
 		Engine.RegisterScene("Game", Game);
+		Engine.RegisterScene("QA", QA);
 	}
 
 	static void Launch()

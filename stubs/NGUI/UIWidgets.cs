@@ -73,10 +73,9 @@ public class UISprite : UIWidget
 	public string spriteName { get { return mSpriteName; } set { mSpriteName = value ?? ""; } }
 	public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
 
-	/// 图集美术资源不存在：任何非空的精灵名都视为图集里有这张图（尺寸 1×1）；名字为空时为 null。
+	/// 图集美术资源不存在：任何精灵名都视为图集里有这张图（尺寸 1×1）。
 	public UIAtlas.Sprite GetAtlasSprite ()
 	{
-		if (mSpriteName.Length == 0) return null;
 		if (mSprite == null || mSprite.name != mSpriteName) mSprite = new UIAtlas.Sprite { name = mSpriteName };
 		return mSprite;
 	}

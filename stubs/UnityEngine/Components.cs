@@ -207,7 +207,8 @@ namespace UnityEngine
     public sealed class GUILayoutOption { }
     public static class GUI
     {
-        public static bool Button(Rect position, string text) => false;
+        // 按下: 仅在 SendMessage 派发之中 (玩家的点击 Touch.Click(path, "OnGUI")); 帧循环从不调用 OnGUI
+        public static bool Button(Rect position, string text) => Array.Exists(new System.Diagnostics.StackTrace().GetFrames(), f => f.GetMethod()?.DeclaringType == typeof(Engine) && f.GetMethod().Name == nameof(Engine.Send));
     }
     public static class GUILayout
     {

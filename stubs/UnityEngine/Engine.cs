@@ -248,6 +248,9 @@ namespace UnityEngine
             return g;
         }
         static bool IsObj(Type t) => typeof(Object).IsAssignableFrom(t);
+        // 序列化的普通类 (AnimationCurve, 游戏里标了 [Serializable] 的类): Unity 的检视面板里从不为 null
+        static bool IsSerializableClass(Type t) => t == typeof(AnimationCurve) || t.IsClass && !IsObj(t) && t.GetConstructor(Type.EmptyTypes) != null
+            && t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly;
         static void Fill(MonoBehaviour b)
         {
             b.filled = true;
@@ -263,8 +266,9 @@ namespace UnityEngine
         }
         static object Placeholder(Type ft, string name, MonoBehaviour owner)
         {
-            if (ft.IsArray) return ft.GetArrayRank() == 1 && IsObj(ft.GetElementType()) ? Array.CreateInstance(ft.GetElementType(), 0) : null;
-            if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) return IsObj(ft.GetGenericArguments()[0]) ? Activator.CreateInstance(ft) : null;
+            if (ft.IsArray) return ft.GetArrayRank() == 1 && (IsObj(ft.GetElementType()) || IsSerializableClass(ft.GetElementType())) ? Array.CreateInstance(ft.GetElementType(), 0) : null;
+            if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) return IsObj(ft.GetGenericArguments()[0]) || IsSerializableClass(ft.GetGenericArguments()[0]) ? Activator.CreateInstance(ft) : null;
+            if (IsSerializableClass(ft)) return ft == typeof(AnimationCurve) ? new AnimationCurve() : Activator.CreateInstance(ft);
             if (!IsObj(ft) || ft.IsAbstract || ft == typeof(Object) || ft == typeof(Component) || ft == typeof(Behaviour) || ft == typeof(MonoBehaviour)) return null;
             bool isComp = typeof(Component).IsAssignableFrom(ft);
             if (isComp && ft.Assembly != stubs)

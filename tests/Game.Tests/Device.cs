@@ -71,6 +71,22 @@ public static class Device
 		Until(LaunchTests.StartReady, "the start button");
 	}
 
+	// A named guest taps Start and takes the Menu's start-up popups (daily gift, unclaimed prizes,
+	// the reward panel) until the Menu stands idle.
+	public static void EnterMenu()
+	{
+		StartAsNamedGuest();
+		Touch.Click("LaunchUI/UICheckingGrid/mAlert", "rightBtnOnClick");
+		Touch.Click("LaunchUI/startBtn");
+		Until(() => Shown("UIController/dayPresentationListCtrl/MainGrid/spwanItem_0/title"), "the daily gift");
+		Touch.Click("UIController/dayPresentationListCtrl", "goRewardBtnOnClick");
+		Until(() => Shown("UIController/noRewardPrizeListCtrl/MainGrid/spwanItem_0/name"), "the unclaimed prizes");
+		Touch.Click("UIController/noRewardPrizeListCtrl", "goRewardBtnOnClick");
+		Until(() => Shown("MainController/GetRewardPanelController/MainGrid/spwanItem_0/ItemTitle"), "the reward panel");
+		Touch.Click("MainController/GetRewardPanelController", "OnEnterButtonClick");
+		Until(() => !string.IsNullOrEmpty(Text("UIController/TeachTips0/msg")), "the idle Menu with its teaching tip");
+	}
+
 	// Frames until the condition holds, paced so that the server's replies arrive; fails the test when it
 	// does not hold within the time a player would wait.
 	public static void Until(Func<bool> condition, string what)
