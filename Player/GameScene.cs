@@ -85,9 +85,14 @@ public static partial class Scenes
 		clips.events["UI_Game_CountDownHideAnimClip"] = "onHideCountDownAnimFinish";
 		GameObject items = Child(go, "UserItems");
 		count.userItemController = ui.userItemController = items.AddComponent<MyUIGameUserItemController>();
-		Button(items, "LeftItem", items, "onLeftItemOnClick");
-		Button(items, "RightItem", items, "onRightItemOnClick");
+		ui.userItemController.iconLeft = Button(items, "LeftItem", items, "onLeftItemOnClick").AddComponent<UISprite>();
+		ui.userItemController.iconRight = Button(items, "RightItem", items, "onRightItemOnClick").AddComponent<UISprite>();
 		items.SetActive(false);
+
+		GameObject more = Panel(ui.UIContentTop.gameObject, "UserContinuePanel");
+		ui.userContinueItemCtrl = more.AddComponent<MyUIGameUserContinueItemController>();
+		ui.userContinueItemCtrl.mUI = ui;
+		Button(more, "Item", more, "onLeftItemOnClick");
 
 		GameObject center = Child(ui.UIContentBody.gameObject, "Center");
 		ui.resultRallyPanel = Panel(center, "ResultPanel");
@@ -98,7 +103,11 @@ public static partial class Scenes
 		result.shareBtn = Button(ui.resultRallyPanel, "ShareButton", ui.resultRallyPanel, "resultShareBtnOnClick").transform;
 		result.scoreLabel = Child(ui.resultRallyPanel, "Score").AddComponent<UILabel>();
 		result.goldLabel = Child(ui.resultRallyPanel, "Gold").AddComponent<UILabel>();
+		result.goldLabel.gameObject.AddComponent<ValueController>().label = result.goldLabel;
 		result.diamondLabel = Child(ui.resultRallyPanel, "Gem").AddComponent<UILabel>();
+		result.diamondLabel.gameObject.AddComponent<ValueController>().label = result.diamondLabel;
+		clips = ui.resultRallyPanel.AddComponent<ClipEvents>();
+		clips.events["UI_Game_ResultNormalAnimClip"] = clips.events["UI_Game_ResultRallyPaimingUpAnimClip"] = "onShowResultAnimFinish2Do";
 	}
 
 	// The road pieces: each map file (Environment/Maps/<set>/<road>) holds the road's RoadProperty contents.

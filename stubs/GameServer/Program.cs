@@ -378,7 +378,7 @@ namespace GameServer
                 case "user/getDifficultyRate":
                     return Ok(State["difficulty"].DeepClone().AsObject());
                 case "user/getNoRewardPrizeList":
-                    return Ok(O("list", P["prizes"]));
+                    return Ok(A(P, "prizes").Count > 0 ? O("list", P["prizes"]) : O());   // 没有奖励时不带 list: 客户端只在有 list 时弹出列表
                 case "user/rewardPrizes":
                 {
                     var prizes = A(P, "prizes");

@@ -78,4 +78,91 @@ public class RaceTests
 		output.WriteLine(string.Join("\n", Engine.Exceptions));
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	[Fact]
+	public void ACareerRaceEndsWhenTheOilRunsOutAndShowsTheServersReward()
+	{
+		Enter(GameInfo.GameModeType.Fuben);
+		Engine.RunUntil(MyGame.isGameRunning, 300);
+		int gold = AppUserDataManager.curUserDataInfo().userModel.gold;
+		Hit(Paved("MyItems", GameInfo.GoodsType.MyGold), Vector3.back);
+		Assert.True(Engine.RunUntil(MyGame.isGameEnding, 30 * 30));
+		Device.Until(() => Device.Shown("GameUI/Body/Center/ResultPanel"), "the result panel");
+		Engine.RunFor(2);
+		Assert.Equal("1", Device.Text("GameUI/Body/Center/ResultPanel/Gold"));
+		Assert.Equal(gold + 1, AppUserDataManager.curUserDataInfo().userModel.gold);
+		Assert.Equal(gold + 1, (int)Device.Server.State["player"]["userInfo"]["gold"]);
+		output.WriteLine(Touch.Screen());
+		output.WriteLine(string.Join("\n", Engine.Exceptions));
+		Touch.Click("GameUI/Body/Center/ResultPanel/BackButton");
+		Device.Until(() => Engine.CurrentSceneName == "Menu", "the Menu");
+	}
+
+	const string Continue = "GameUI/Top/UserContinuePanel";
+	const string Result = "GameUI/Body/Center/ResultPanel";
+
+	static UserPropListItemModel Prop(string pk) { return AppUserDataManager.curUserRallyItemList().getItemByPk(pk); }
+
+	[Fact]
+	public void StartItemsAreOfferedAfterTheCountDownAndPropsOrGemsBuyMoreOil()
+	{
+		Enter(GameInfo.GameModeType.Race);
+		Device.Until(() => Device.Shown("GameUI/UserItems"), "the start items");
+		Touch.Click("GameUI/UserItems/LeftItem");
+		Touch.Click("GameUI/UserItems/RightItem");
+		Assert.True(Player.mBodyEffect.IsUnbeatable());
+		Assert.True(Player.mBodyEffect.IsProtectShield());
+		Assert.Equal(1, Prop("itemStartboots").usedNum);
+		Assert.Equal(1, Prop("itemShiled").usedNum);
+
+		Assert.True(Engine.RunUntil(() => Device.Shown(Continue), 30 * 30));
+		Touch.Click(Continue, "onLeftItemOnClick");
+		Assert.Equal(1, Prop("itemAddgasoline").usedNum);
+		Assert.True(Player.mCar.IsHaveOil());
+		Engine.RunFor(1);
+		Assert.True(MyGame.isGameRunning());
+
+		Assert.True(Engine.RunUntil(() => Device.Shown(Continue), 30 * 30));
+		int gem = (int)Device.Server.State["player"]["userInfo"]["gem"];
+		output.WriteLine("uid [" + AppUserDataManager.curUserDataInfo().userId + "] [" + AppService.getUserId() + "] [" + AppUserDataManager.curUserId + "] [" + AppGameDataManager.getGameDataModel().curRallyModeRallyGroupId + "]");
+		Touch.Click(Continue, "onLeftItemOnClick");
+		Device.Until(() => !Device.Shown(Continue), "the gem refill");
+		Assert.True(Player.mCar.IsHaveOil());
+		Assert.True((int)Device.Server.State["player"]["userInfo"]["gem"] < gem);
+		output.WriteLine(string.Join("\n", Engine.Exceptions));
+	}
+
+	[Fact]
+	public void ARallyRaceSendsItsScoreAndShowsTheRankUp()
+	{
+		Enter(GameInfo.GameModeType.Race);
+		Engine.RunUntil(MyGame.isGameRunning, 300);
+		Hit(Paved("MyItems", GameInfo.GoodsType.MyGold), Vector3.back);
+		Assert.True(Engine.RunUntil(() => Device.Shown(Continue), 30 * 30));
+		Device.Until(() => Device.Shown(Result), "the result panel");
+		JsonNode me = Device.Server.State["rallyRanks"]["1"].AsArray().Last();
+		Assert.Equal(10, (int)me["fenshu"]);
+		Assert.Equal(string.Format(XMLTools.ReadItemText("GameSceneStr/UserRallyPaimingUpUITipsContent"), "2"), Device.Text(Result + "/upPaimingMsgLabel"));
+		output.WriteLine(Touch.Screen());
+		output.WriteLine(string.Join("\n", Engine.Exceptions));
+	}
+
+	[Fact]
+	public void APKRaceSendsItsResultAndTheMatchComesBackFinished()
+	{
+		Enter(GameInfo.GameModeType.Compitition);
+		Engine.RunUntil(MyGame.isGameRunning, 300);
+		output.WriteLine(Device.Server.State["player"]["userInfo"]["id"] + " " + Device.Server.State["matches"][0].ToJsonString());
+		Engine.RunFor(30);
+		output.WriteLine(GameInfo.curCompititionModeIsJoinUser + " " + AppGameDataManager.getGameDataModel().curCompititionModeMatchId);
+		output.WriteLine(Touch.Screen());
+		output.WriteLine(string.Join("\n", Engine.Exceptions));
+		Device.Until(() => Device.Shown(Result), "the result panel");
+		JsonNode match = Device.Server.State["matches"][0];
+		Assert.Equal("1", (string)match["finish"]);
+		Assert.NotEqual("0", (string)match["joinInfo"]["userUseTime"]);
+		Assert.Equal("1", GameInfo.curCompititionPlayResultModel.finish);
+		output.WriteLine(Touch.Screen());
+		output.WriteLine(string.Join("\n", Engine.Exceptions));
+	}
 }

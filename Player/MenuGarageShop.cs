@@ -1,0 +1,29 @@
+// The Menu's garage and shop (jobs 10-17, 19): the panels get blank placeholders through UIController's
+// fields; what the code cannot find by itself is the draw service's answer target. The car draw in
+// UIController calls the service without InitHttpService_..., so the scene gave it the reward dialog;
+// the copilot draw dialog hands the same dialog on (RandomCopilotDialog.OnRandomClick).
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static partial void GarageAndShop(MainController main, UIController ui)
+	{
+		RewardDialog reward = Panel(ui.gameObject, "RewardDialog").AddComponent<RewardDialog>();
+		reward.Animation_GiftContinueTime = 1f;
+		reward.Animation_BlackGroundContinueTime = 1f;
+		HttpService_BuyShopCopilotRandomItem draw = Child(ui.gameObject, "HttpService_BuyShopCopilotRandomItem").AddComponent<HttpService_BuyShopCopilotRandomItem>();
+		draw.SendMessageObject = reward.gameObject;
+		draw.SendMessageFunction = "InitRewardDialog";
+		ui.HttpService_BuyShopCopilotRandomItem = draw;
+		reward.HttpService_BuyShopCopilotRandomItem = draw;
+		reward.HttpServiceSendMessageObject = reward.gameObject;
+		reward.HttpServiceSendMessageFunctionName = "InitRewardDialog";
+
+		// the copilot draw's price dialog (BuyShopCopilotItemListController.RandomDialogObject)
+		RandomCopilotDialog randomCopilot = Panel(ui.gameObject, "RandomCopilotDialog").AddComponent<RandomCopilotDialog>();
+		randomCopilot.HttpService_BuyShopCopilotRandomItem = draw;
+		randomCopilot.HttpServiceSendMessageObject = reward.gameObject;
+		randomCopilot.HttpServiceSendMessageFunctionName = "InitRewardDialog";
+		reward.RandomCopilotDialog = randomCopilot;
+	}
+}
