@@ -27,5 +27,13 @@ public static partial class Scenes
 		}
 		for (int i = 0; i < 30; i++)
 			map.displayAllItemPos.Add(new Vector3(i % 3 * 150 - 150, i * 190, 0));
+
+		// the PK hall panel (arena, my challenges) and its controller
+		ui.CompititionPanel = Child(ui.gameObject, "CompititionPanel");
+		ui.CompititionPanel.AddComponent<UIPanel>();
+		ui.CompititionPanel.AddComponent<TweenPosition>();
+		ui.CompititionPanelAnimaCtrl = ui.CompititionPanel.AddComponent<MyPanelAnimaController>();
+		CompetitionManagement pk = ui.CompititionPanel.AddComponent<CompetitionManagement>();
+		pk.myAnimaController = ui.CompititionPanelAnimaCtrl;
 	}
 }

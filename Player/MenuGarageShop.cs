@@ -1,13 +1,21 @@
 // The Menu's garage and shop (jobs 10-17, 19): the panels get blank placeholders through UIController's
-// fields; what the code cannot find by itself is the draw service's answer target. The car draw in
-// UIController calls the service without InitHttpService_..., so the scene gave it the reward dialog;
-// the copilot draw dialog hands the same dialog on (RandomCopilotDialog.OnRandomClick).
+// fields; what the code cannot find by itself is wired here: the upgrade/modify panels' UIController
+// (a GameObject field), and the draw service's answer target. The car draw in UIController calls the
+// service without InitHttpService_..., so the scene gave it the reward dialog; the copilot draw dialog
+// hands the same dialog on (RandomCopilotDialog.OnRandomClick).
 using UnityEngine;
 
 public static partial class Scenes
 {
 	static partial void GarageAndShop(MainController main, UIController ui)
 	{
+		// jobs 13, 14: the upgrade and modify panels send their button to UIController
+		ui.UpdateCarLevelPanel = Child(ui.gameObject, "UpdateCarLevelPanel").AddComponent<UpdateCarLevelController>();
+		ui.UpdateCarLevelPanel.UIController = ui.gameObject;
+		ui.UpdateCarPanel = Child(ui.gameObject, "UpdateCarPanel").AddComponent<UpdateCarController>();
+		ui.UpdateCarPanel.UIController = ui.gameObject;
+
+		// job 12: the reward dialog that shows what a draw won
 		RewardDialog reward = Panel(ui.gameObject, "RewardDialog").AddComponent<RewardDialog>();
 		reward.Animation_GiftContinueTime = 1f;
 		reward.Animation_BlackGroundContinueTime = 1f;

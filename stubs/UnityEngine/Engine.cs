@@ -254,7 +254,7 @@ namespace UnityEngine
         static void Fill(MonoBehaviour b)
         {
             b.filled = true;
-            if (b.depth >= 3) return;
+            if (b.depth >= 8) return;
             for (Type t = b.GetType(); t != null && t.Assembly != stubs; t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(All))
                 {

@@ -15,18 +15,7 @@ public class ChallengeTests
 	public void Explore()
 	{
 		Device.EnterMenu();
-		Touch.Click("UIController", "llBtnOnClick");
+		Touch.Click("UIController", "JingjiBtnOnClick");
 		Dump();
-		Touch.Click("UIController/RallyGroupCtrl/MainGrid/spwanItem_0", "itemOnClick");
-		Dump();
-		Touch.Click("UIController/RallyRecordCtrl", "recordBtnOnClick");
-		Dump();
-		Touch.Click("UIController/RallyRecordCtrl", "goRallyBtnOnClick");
-		Dump();
-		Touch.Click("UIController/RallyBeginRaceCtrl/itemListGrid/spwanItem_1", "itemOnClick");
-		Touch.Click("UIController/RallyBeginRaceCtrl", "goRallyBtnOnClick");
-		Engine.RunFor(3);
-		output.WriteLine(Engine.CurrentSceneName + " " + LoadingManager._loadSceneName + " " + GameInfo.curGameModeType);
-		output.WriteLine(Device.Server.State["player"].ToJsonString());
 	}
 }

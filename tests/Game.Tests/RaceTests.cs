@@ -124,7 +124,7 @@ public class RaceTests
 
 		Assert.True(Engine.RunUntil(() => Device.Shown(Continue), 30 * 30));
 		int gem = (int)Device.Server.State["player"]["userInfo"]["gem"];
-		output.WriteLine("uid [" + AppUserDataManager.curUserDataInfo().userId + "] [" + AppService.getUserId() + "] [" + AppUserDataManager.curUserId + "] [" + AppGameDataManager.getGameDataModel().curRallyModeRallyGroupId + "]");
+		output.WriteLine("uid [" + AppUserDataManager.curUserDataInfo().userId + "] [" + AppUserDataManager.curUserId + "] [" + AppGameDataManager.getGameDataModel().curRallyModeRallyGroupId + "]");
 		Touch.Click(Continue, "onLeftItemOnClick");
 		Device.Until(() => !Device.Shown(Continue), "the gem refill");
 		Assert.True(Player.mCar.IsHaveOil());
