@@ -56,6 +56,12 @@ public static partial class Scenes
 		ui.scoreCountLabel = Child(go, "Score").AddComponent<UILabel>();
 		ui.playerCarSpeedLabel = Child(go, "Speed").AddComponent<UILabel>();
 		ui.RocketCountLabel = Child(go, "Rockets").AddComponent<UILabel>();
+		GameObject energy = Child(go, "Energy");
+		energy.AddComponent<TweenRotation>();
+		ui.PlayerCarTotalEnergyProgress = Child(energy, "Progress").AddComponent<UISlider>();
+		ui.PlayerCarTotalEnergyProgress.foreground = Child(ui.PlayerCarTotalEnergyProgress.gameObject, "Foreground").transform;
+		ui.PlayerCarTotalEnergyProgress.foreground.gameObject.AddComponent<UISprite>();
+		ui.PlayerCarTotalEnergyProgress.foreground.gameObject.AddComponent<TweenAlpha>();
 
 		ui.panel_Pause = Panel(go, "PausePanel");
 		ui.Panel_PauseBackBg = Panel(go, "PauseBackBg");
@@ -137,6 +143,7 @@ public static partial class Scenes
 			p.AddComponent<MyGoodsProperty>().goodsType = type;
 			if (type >= GameInfo.GoodsType.AI_car && type <= GameInfo.GoodsType.Static_AICar_jump) AICar(p, type);
 			else if (type <= GameInfo.GoodsType.van) Item(p, type);
+			else if (type == GameInfo.GoodsType.Rocket_Effect) p.AddComponent<RocketMove>();
 			pool.poolItems.Add(new MyObjectPoolItem { prefab = p, objType = type, count = 1 });
 		}
 	}

@@ -1,6 +1,7 @@
 // The Menu's garage and shop (jobs 10-17, 19): the panels get blank placeholders through UIController's
-// fields; what the code cannot find by itself is wired here: the upgrade/modify panels' UIController
-// (a GameObject field), and the draw service's answer target. The car draw in UIController calls the
+// fields; what the code cannot find by itself is wired here: the shop panel closed until opened (the top
+// bar's buttons open it only when it is not active), the upgrade/modify panels' UIController (a
+// GameObject field), and the draw service's answer target. The car draw in UIController calls the
 // service without InitHttpService_..., so the scene gave it the reward dialog; the copilot draw dialog
 // hands the same dialog on (RandomCopilotDialog.OnRandomClick).
 using UnityEngine;
@@ -9,6 +10,11 @@ public static partial class Scenes
 {
 	static partial void GarageAndShop(MainController main, UIController ui)
 	{
+		// jobs 16, 17: the shop panel, closed
+		GameObject shop = Panel(ui.gameObject, "ShopPanelCrtl");
+		shop.AddComponent<MyPanelController>();
+		ui.ShopPanelCrtl = shop.AddComponent<MyMenuShopPanelController>();
+
 		// jobs 13, 14: the upgrade and modify panels send their button to UIController
 		ui.UpdateCarLevelPanel = Child(ui.gameObject, "UpdateCarLevelPanel").AddComponent<UpdateCarLevelController>();
 		ui.UpdateCarLevelPanel.UIController = ui.gameObject;

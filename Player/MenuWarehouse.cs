@@ -59,6 +59,8 @@ public static partial class Scenes
 		shop.gameObject.AddComponent<MyPanelController>();
 		shop.UIController = ui.gameObject;
 		shop.ItemClickSendMessageFunction = "OnBuyShopCopilotClick";
+		shop.RandomItemClickSendMessageFunction = "OnItemClick";
+		shop.RandomDialogObject = ui.transform.Find("RandomCopilotDialog").gameObject;   // the draw's price dialog (MenuGarageShop.cs)
 		shop.CopilotCharacterDialogView = CopilotDialog(cGo, "CopilotBuyDialog");
 
 		// job 23: tasks and announcements (UIController.taskPanelCtrl finds the one message center)

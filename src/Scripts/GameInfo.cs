@@ -156,7 +156,7 @@ public class GameInfo {
 	public static string curUserIsFirstPay = "0";
 	public static bool curIsOpenWeChatCompititionModule = false;
 	//手动关闭微信比赛模块: false 时微信比赛按钮和分享按钮都不显示
-	public static bool ManualCloseWeChatCompititionModule = false;
+	public static bool ManualCloseWeChatCompititionModule = true;
 	public static DateTime curOnGameCheckUserDateTime;
 	public static float curOnGameDoCheckUserTimeStamp = 0;
 	public static float menuLoadShopCarListTime = 0;

@@ -326,6 +326,7 @@ public class MyGame : MonoBehaviour {
 		
 		mRallyResultDetail.totalScore = GameInfo.getTotalScore(mRallyResultDetail.disS, mRallyResultDetail.getGoldS, mRallyResultDetail.hitCarsS, mPlayer.pGameScore.passCheckPointScore);
 		mRallyResultDetail.topScore = 0;
+		mRallyResultDetail.useTime = myRaceTime;
 	}
 
 	public void PassFubenEndPoint() {
@@ -579,10 +580,13 @@ public class MyGame : MonoBehaviour {
 	public void setGameRaceStart() {
 		Time.timeScale = 1;
 		mPlayer.GameStart();
+		mPlayer.OpenInputCheck();
 		setMyGameState(2);
 	}
 	
 	public void setGameReStart() {
+		Time.timeScale = 1;
+		LoadingManager.loadScene("Game");
 	}
 	
 	public void setGameStop() {

@@ -56,6 +56,8 @@ public class MyControllerAction {
     }
 
     private IEnumerator waitAndFinish() {
+        //先让出一帧: 回调不会在 run() 返回之前发生 (调用方在 run() 之后才上锁)
+        yield return null;
         //每帧最多等一帧的时间 (约 16 毫秒)
         while (!threadDone.Wait(16)) {
             yield return null;

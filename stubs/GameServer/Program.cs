@@ -632,7 +632,8 @@ namespace GameServer
                     var son = FubenSons().FirstOrDefault(s => S(s, "pk") == pk);
                     Need(son != null, "关卡不存在");
                     int tili = I(son["info"], "tili");
-                    if (tili > I(U, "tili")) Refuse("no_tili", "体力不足");
+                    // 拒绝时也带 fubenDetail (客户端先打印它再看 action)
+                    if (tili > I(U, "tili")) throw new Stop(Ok(O("action", "no_tili", "msg", "体力不足", "userInfo", U, "fubenDetail", new JsonObject())));
                     Add(U, "tili", -tili);
                     U["curFubenPk"] = pk;
                     var d = State["fubenDetails"][pk] ?? State["fubenDetails"].AsObject().First().Value;
@@ -654,7 +655,8 @@ namespace GameServer
                 case "rally/rallyList":
                 {
                     var l = Ranks(R("group_id"));
-                    return Ok(O("userPaiming", Find(l, "userId", Me), "paimingList", l));
+                    // 没有人上榜时不给 paimingList (客户端此时显示 NothingInList/RankingCompetition)
+                    return Ok(O("userPaiming", Find(l, "userId", Me), "paimingList", l.Count > 0 ? l : null));
                 }
                 case "rally/rallyDetail":
                 {
@@ -694,7 +696,13 @@ namespace GameServer
                 case "pk_match/matchList":
                     return Ok(O("list", L(Matches(m => S(m, "finish") != "1" && m["joinInfo"] == null && !Mine(m))), "action", "", "msg", ""));
                 case "pk_match/myAllMatchList":
-                    return Ok(O("list", L(Matches(Mine)), "action", "", "msg", ""));
+                    // 比赛的 stat 按请求的玩家给: "1" 自己还没跑完, "0" 等对手 (ItemMessageController 按它选对话框)
+                    return Ok(O("list", L(Matches(Mine).Select(m =>
+                    {
+                        var c = m.DeepClone();
+                        c["stat"] = S(m[S(m["joinInfo"], "userId") == Me ? "joinInfo" : "createInfo"], "stat") == "1" ? "1" : "0";
+                        return c;
+                    })), "action", "", "msg", ""));
                 case "pk_match/myNotFinishMatchList":
                     return Ok(O("create_list", L(Matches(m => S(m, "finish") != "1" && S(m["createInfo"], "userId") == Me)),
                         "join_list", L(Matches(m => S(m, "finish") != "1" && S(m["joinInfo"], "userId") == Me))));

@@ -1,168 +1,241 @@
 // Game scene jobs (shared/jobs.md §D), run as the Player joins them, against the game server stand-in:
-// each race starts where the Menu has fetched the race's detail, set the mode and loads "Game".
-using System;
+// each race starts where the Menu has fetched the race's detail, set the mode and loads "Game" through Loading.
 using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 public class RaceTests
 {
-	readonly ITestOutputHelper output;
-	public RaceTests(ITestOutputHelper o) { output = o; }
+	const string UI = "GameUI/", Result = "GameUI/Body/Center/ResultPanel", Continue = "GameUI/Top/UserContinuePanel";
 
 	static MyPlayer Player => MyGame.m_Game.mPlayer;
 
-	// The Menu's part: the race's detail from the server, the mode, then Loading -> Game; then the count-down.
+	// The Menu's part: the race's detail from the server, the mode, then Loading -> Game.
 	static void Enter(GameInfo.GameModeType mode, string fuben = "f_2")
 	{
 		Device.StartAsNamedGuest();
-		MonoBehaviour menu = (MyLaunch)UnityEngine.Object.FindObjectOfType(typeof(MyLaunch));
+		MonoBehaviour menu = (MyLaunch)Object.FindObjectOfType(typeof(MyLaunch));
 		object reply = null;
 		MyControllerAction.SuccessCallBack done = a => reply = a.resultObj;
-		switch (mode)
+		if (mode == GameInfo.GameModeType.Fuben)
+			new AppActions.LoadFubenDetail(menu) { request = new AppServiceGetFubenDetailRequest { fubenPk = fuben }, successCallBackFunc = done }.run();
+		else if (mode == GameInfo.GameModeType.Race)
+			new AppActions.GetEnterRally(menu) { request = new AppServiceGetEnterRallyRequest { groupId = "1" }, successCallBackFunc = done }.run();
+		else
 		{
-			case GameInfo.GameModeType.Fuben:
-				new AppActions.LoadFubenDetail(menu) { request = new AppServiceGetFubenDetailRequest { fubenPk = fuben }, successCallBackFunc = done }.run();
-				Device.Until(() => reply != null, "the mission's detail");
-				AppGameDataManager.setFubenDetail(((AppServiceGetFubenDetailRespone)reply).fubenDetail);
-				GameInfo.curFubenLevel = int.Parse(fuben.Substring(2));
-				break;
-			case GameInfo.GameModeType.Race:
-				new AppActions.GetEnterRally(menu) { request = new AppServiceGetEnterRallyRequest { groupId = "1" }, successCallBackFunc = done }.run();
-				Device.Until(() => reply != null, "the rally's detail");
-				AppGameDataManager.setRallyDetail(((AppServiceGetEnterRallyRespone)reply).info);
-				break;
-			case GameInfo.GameModeType.Compitition:
-				Device.Server.State["matches"][0]["joinInfo"] = JsonNode.Parse("{\"userId\":\"1001\",\"stat\":\"1\"}");
-				GameInfo.curCompititionModeIsJoinUser = "Y";
-				new AppActions.GetPKMatchDetail(menu) { request = new AppServiceGetPKMatchDetailRequest { matchId = "301" }, successCallBackFunc = done }.run();
-				Device.Until(() => reply != null, "the match's detail");
-				AppGameDataManager.setPKMatchDetail(((AppServiceGetPKMatchDetailRespone)reply).info);
-				break;
+			Device.Server.State["matches"][0]["joinInfo"] = new JsonObject { ["userId"] = AppUserDataManager.curUserId, ["stat"] = "1" };
+			GameInfo.curCompititionModeIsJoinUser = "Y";
+			new AppActions.GetPKMatchDetail(menu) { request = new AppServiceGetPKMatchDetailRequest { matchId = "301" }, successCallBackFunc = done }.run();
 		}
+		Device.Until(() => reply != null, "the race's detail");
+		if (reply is AppServiceGetFubenDetailRespone f) { AppGameDataManager.setFubenDetail(f.fubenDetail); GameInfo.curFubenLevel = int.Parse(fuben.Substring(2)); }
+		if (reply is AppServiceGetEnterRallyRespone r) AppGameDataManager.setRallyDetail(r.info);
+		if (reply is AppServiceGetPKMatchDetailRespone p) AppGameDataManager.setPKMatchDetail(p.info);
 		GameInfo.curGameModeType = mode;
 		LoadingManager.loadScene("Game");
 		Device.Until(() => Engine.CurrentSceneName == "Game", "the Game scene");
 	}
 
-	static void Hit(GameObject target, Vector3 normal)
+	static void Start(GameInfo.GameModeType mode, string fuben = "f_2")
 	{
-		Player.GetComponent<CrashController>().OnCollisionEnter(new Collision(target, new ContactPoint(target.transform.position, normal)));
+		Enter(mode, fuben);
+		Assert.True(Engine.RunUntil(MyGame.isGameRunning, 300), "the count-down ends");
 	}
 
-	static GameObject Paved(string tag, GameInfo.GoodsType type)
+	// A collision of the player's car, as the engine reports it.
+	static void Hit(GameObject target)
 	{
-		return Engine.AllObjects().First(o => o.activeInHierarchy && o.tag == tag && o.GetComponent<MyGoodsProperty>().goodsType == type);
+		Player.GetComponent<CrashController>().OnCollisionEnter(new Collision(target, new ContactPoint(target.transform.position, Vector3.back)));
 	}
+
+	static GameObject Paved(string tag, GameInfo.GoodsType type = GameInfo.GoodsType.None)
+	{
+		return Engine.AllObjects().First(o => o.activeInHierarchy && o.tag == tag && (type == GameInfo.GoodsType.None || Touch.Has<MyGoodsProperty>(o)?.goodsType == type));
+	}
+
+	static void Drag(float x, float y)
+	{
+		Player.SendMessage("OnFingerDragMove", new InputControllModel { Delta = new Vector2(x, y) });
+	}
+
+	static UserPropListItemModel Prop(string pk) { return AppUserDataManager.curUserRallyItemList().getItemByPk(pk); }
+
+	static int ServerGem => (int)Device.Server.State["player"]["userInfo"]["gem"];
 
 	[Fact]
-	public void TheRaceCountsDownThenTheCarDrivesScoresAndLosesHealthInACrash()
+	public void TheRoadIsBuiltTheCountDownRunsAndTheCarDrivesScoresAndLosesHealthInACrash()
 	{
 		Enter(GameInfo.GameModeType.Fuben);
-		Assert.True(Engine.AllObjects().Count(o => o.activeInHierarchy && o.transform.parent == GameObject.Find("Scene").transform) >= 2);
+		Assert.True(Engine.AllObjects().Count(o => o.activeInHierarchy && o.GetComponent<RoadProperty>() != null) >= 2);
 		Engine.RunFor(1);
 		Assert.Equal(1, MyGame.myGameState);
 		Assert.True(Engine.RunUntil(MyGame.isGameRunning, 300));
-		Assert.Equal("OT_CN_GO", Touch.Find("GameUI/CountDown/num").GetComponent<UISprite>().spriteName);
+		Assert.Equal("OT_CN_GO", Touch.Find(UI + "CountDown/num").GetComponent<UISprite>().spriteName);
 		float z = Player.getCarRealRacePosZ();
 		Engine.RunFor(1);
 		Assert.True(Player.getCarRealRacePosZ() > z + 10);
 
-		Hit(Paved("MyItems", GameInfo.GoodsType.MyGold), Vector3.back);
-		Assert.Equal(GameInfo.coinSingleScore, MyGame.m_Game.GetUIScore());
+		Drag(-100, 0);
+		Engine.RunFor(1);
+		Assert.True(Player.getCarRealRacePosX() < -2);
+		Drag(0, 100);
+		Assert.True(Player.getIsHighSpeedUsing());
+
+		Hit(Paved("MyItems", GameInfo.GoodsType.MyGold));
+		Engine.RunFor(0.1f);
+		Assert.Equal("10", Device.Text(UI + "Score"));
+		Assert.Equal("1", Device.Text(UI + "Gold"));
 		float hp = Player.mHealth.Health;
-		Hit(Engine.AllObjects().First(o => o.activeInHierarchy && o.tag == "AICar"), Vector3.back);
+		Hit(Paved("AICar"));
 		Assert.True(Player.mHealth.Health < hp);
-		output.WriteLine(string.Join("\n", Engine.Exceptions));
-		Assert.Empty(Engine.Exceptions);
+		Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions.Select(e => e.ToString())));
 	}
 
 	[Fact]
-	public void ACareerRaceEndsWhenTheOilRunsOutAndShowsTheServersReward()
+	public void ACareerRaceEndsWhenTheOilRunsOutSendsTheResultAndShowsTheReward()
 	{
-		Enter(GameInfo.GameModeType.Fuben);
-		Engine.RunUntil(MyGame.isGameRunning, 300);
+		Start(GameInfo.GameModeType.Fuben);
 		int gold = AppUserDataManager.curUserDataInfo().userModel.gold;
-		Hit(Paved("MyItems", GameInfo.GoodsType.MyGold), Vector3.back);
+		Hit(Paved("MyItems", GameInfo.GoodsType.MyGold));
 		Assert.True(Engine.RunUntil(MyGame.isGameEnding, 30 * 30));
-		Device.Until(() => Device.Shown("GameUI/Body/Center/ResultPanel"), "the result panel");
+		Device.Until(() => Device.Shown(Result), "the result panel");
 		Engine.RunFor(2);
-		Assert.Equal("1", Device.Text("GameUI/Body/Center/ResultPanel/Gold"));
-		Assert.Equal(gold + 1, AppUserDataManager.curUserDataInfo().userModel.gold);
+		Assert.Equal("1", Device.Text(Result + "/Gold"));
+		Assert.Equal("10", Device.Text(Result + "/Score"));
 		Assert.Equal(gold + 1, (int)Device.Server.State["player"]["userInfo"]["gold"]);
-		output.WriteLine(Touch.Screen());
-		output.WriteLine(string.Join("\n", Engine.Exceptions));
-		Touch.Click("GameUI/Body/Center/ResultPanel/BackButton");
+		Assert.Equal(gold + 1, AppUserDataManager.curUserDataInfo().userModel.gold);
+		Assert.False(Device.Shown(Result + "/ShareButton"));
+		Touch.Click(Result + "/BackButton");
 		Device.Until(() => Engine.CurrentSceneName == "Menu", "the Menu");
+		Assert.Empty(Engine.Exceptions);
 	}
-
-	const string Continue = "GameUI/Top/UserContinuePanel";
-	const string Result = "GameUI/Body/Center/ResultPanel";
-
-	static UserPropListItemModel Prop(string pk) { return AppUserDataManager.curUserRallyItemList().getItemByPk(pk); }
 
 	[Fact]
 	public void StartItemsAreOfferedAfterTheCountDownAndPropsOrGemsBuyMoreOil()
 	{
 		Enter(GameInfo.GameModeType.Race);
-		Device.Until(() => Device.Shown("GameUI/UserItems"), "the start items");
-		Touch.Click("GameUI/UserItems/LeftItem");
-		Touch.Click("GameUI/UserItems/RightItem");
+		Device.Until(() => Device.Shown(UI + "UserItems"), "the start items");
+		Touch.Click(UI + "UserItems/LeftItem");
+		Touch.Click(UI + "UserItems/RightItem");
 		Assert.True(Player.mBodyEffect.IsUnbeatable());
 		Assert.True(Player.mBodyEffect.IsProtectShield());
 		Assert.Equal(1, Prop("itemStartboots").usedNum);
 		Assert.Equal(1, Prop("itemShiled").usedNum);
 
-		Assert.True(Engine.RunUntil(() => Device.Shown(Continue), 30 * 30));
-		Touch.Click(Continue, "onLeftItemOnClick");
+		Assert.True(Engine.RunUntil(() => Device.Shown(Continue), 30 * 30), "the oil runs out");
+		Touch.Click(Continue + "/Item");
 		Assert.Equal(1, Prop("itemAddgasoline").usedNum);
-		Assert.True(Player.mCar.IsHaveOil());
 		Engine.RunFor(1);
-		Assert.True(MyGame.isGameRunning());
+		Assert.True(MyGame.isGameRunning() && Player.mCar.IsHaveOil());
 
-		Assert.True(Engine.RunUntil(() => Device.Shown(Continue), 30 * 30));
-		int gem = (int)Device.Server.State["player"]["userInfo"]["gem"];
-		output.WriteLine("uid [" + AppUserDataManager.curUserDataInfo().userId + "] [" + AppUserDataManager.curUserId + "] [" + AppGameDataManager.getGameDataModel().curRallyModeRallyGroupId + "]");
-		Touch.Click(Continue, "onLeftItemOnClick");
+		Assert.True(Engine.RunUntil(() => Device.Shown(Continue), 30 * 30), "the oil runs out again");
+		Assert.Equal("2", Device.Text(Continue + "/needGemOrItemCount"));
+		int gem = ServerGem;
+		System.Console.WriteLine("UIDS [" + AppUserDataManager.curUserDataInfo().userId + "] [" + AppUserDataManager.curUserId + "] [" + Device.Server.State["player"]["userInfo"]["id"] + "]");
+		Touch.Click(Continue + "/Item");
 		Device.Until(() => !Device.Shown(Continue), "the gem refill");
+		Assert.Equal(gem - 2, ServerGem);
+		Assert.False(Device.Shown("GameUI/Body/mAlert/mContent"));
 		Assert.True(Player.mCar.IsHaveOil());
-		Assert.True((int)Device.Server.State["player"]["userInfo"]["gem"] < gem);
-		output.WriteLine(string.Join("\n", Engine.Exceptions));
+	}
+
+	[Fact]
+	public void PauseSettingsCameraViewRestartAndQuit()
+	{
+		Start(GameInfo.GameModeType.Fuben);
+		Touch.Click(UI + "PauseButton");
+		Assert.True(Device.Shown(UI + "PausePanel"));
+		Assert.Equal(0f, Time.timeScale);
+		Touch.Click(UI + "PausePanel/SettingButton");
+		Touch.Find(UI + "SettingPanel/Sound").GetComponent<UISlider>().sliderValue = 0;
+		Touch.Click(UI + "SettingPanel/OkButton");
+		Assert.Equal("N", AppDefaultData.getActionSoundState());
+		Assert.False(GameInfo.isOpenGameSoundOutSideBackGroundSound);
+		Touch.Click(UI + "PausePanel/ResumeButton");
+		Assert.True(Device.Shown(UI + "ResumingPanel"));
+		Assert.True(Engine.RunUntil(MyGame.isGameRunning, 200));
+		Assert.Equal(1f, Time.timeScale);
+
+		Touch.Click(UI + "ViewButton");
+		Assert.Equal("1", AppDefaultData.getCurCameraViewSet());
+		Assert.Equal("icon_camera_b", Touch.Find(UI + "ViewButton/Icon").GetComponent<UISprite>().spriteName);
+
+		MyGame race = MyGame.m_Game;
+		Touch.Click(UI + "PauseButton");
+		Touch.Click(UI + "PausePanel/RestartButton");
+		Device.Until(() => Engine.CurrentSceneName == "Game" && MyGame.m_Game != race, "the race again");
+		Assert.True(Engine.RunUntil(MyGame.isGameRunning, 300));
+		Assert.Equal("icon_camera_b", Touch.Find(UI + "ViewButton/Icon").GetComponent<UISprite>().spriteName);
+
+		Touch.Click(UI + "PauseButton");
+		Touch.Click(UI + "PausePanel/StopButton");
+		Device.Until(() => Engine.CurrentSceneName == "Menu", "the Menu");
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
 	public void ARallyRaceSendsItsScoreAndShowsTheRankUp()
 	{
-		Enter(GameInfo.GameModeType.Race);
-		Engine.RunUntil(MyGame.isGameRunning, 300);
-		Hit(Paved("MyItems", GameInfo.GoodsType.MyGold), Vector3.back);
-		Assert.True(Engine.RunUntil(() => Device.Shown(Continue), 30 * 30));
-		Device.Until(() => Device.Shown(Result), "the result panel");
-		JsonNode me = Device.Server.State["rallyRanks"]["1"].AsArray().Last();
-		Assert.Equal(10, (int)me["fenshu"]);
-		Assert.Equal(string.Format(XMLTools.ReadItemText("GameSceneStr/UserRallyPaimingUpUITipsContent"), "2"), Device.Text(Result + "/upPaimingMsgLabel"));
-		output.WriteLine(Touch.Screen());
-		output.WriteLine(string.Join("\n", Engine.Exceptions));
+		Start(GameInfo.GameModeType.Race);
+		Hit(Paved("MyItems", GameInfo.GoodsType.MyGold));
+		Assert.True(Engine.RunUntil(() => Device.Shown(Continue), 30 * 30), "the oil runs out");
+		Device.Until(() => Device.Shown(Result), "the result panel after the offer times out");
+		JsonArray ranks = Device.Server.State["rallyRanks"]["1"].AsArray();
+		Assert.Equal(10, (int)ranks.Single(x => (string)x["userId"] == AppUserDataManager.curUserId)["fenshu"]);
+		string rank = (1 + ranks.Count(x => (int)x["fenshu"] > 10)).ToString();
+		Assert.Equal(string.Format(XMLTools.ReadItemText("GameSceneStr/UserRallyPaimingUpUITipsContent"), rank), Device.Text(Result + "/upPaimingMsgLabel"));
 	}
 
 	[Fact]
-	public void APKRaceSendsItsResultAndTheMatchComesBackFinished()
+	public void APKRaceSendsItsResultAndItsTime()
 	{
-		Enter(GameInfo.GameModeType.Compitition);
-		Engine.RunUntil(MyGame.isGameRunning, 300);
-		output.WriteLine(Device.Server.State["player"]["userInfo"]["id"] + " " + Device.Server.State["matches"][0].ToJsonString());
-		Engine.RunFor(30);
-		output.WriteLine(GameInfo.curCompititionModeIsJoinUser + " " + AppGameDataManager.getGameDataModel().curCompititionModeMatchId);
-		output.WriteLine(Touch.Screen());
-		output.WriteLine(string.Join("\n", Engine.Exceptions));
+		Start(GameInfo.GameModeType.Compitition);
 		Device.Until(() => Device.Shown(Result), "the result panel");
 		JsonNode match = Device.Server.State["matches"][0];
 		Assert.Equal("1", (string)match["finish"]);
-		Assert.NotEqual("0", (string)match["joinInfo"]["userUseTime"]);
+		Assert.True(float.Parse((string)match["joinInfo"]["userUseTime"]) > 5);
 		Assert.Equal("1", GameInfo.curCompititionPlayResultModel.finish);
-		output.WriteLine(Touch.Screen());
-		output.WriteLine(string.Join("\n", Engine.Exceptions));
+	}
+
+	[Fact]
+	public void TheRallyResultIsSharedToWeChat()
+	{
+		Device.Server.State["difficulty"]["weChatCompititionModule"] = "Y";
+		try
+		{
+			Start(GameInfo.GameModeType.Race);
+			Device.Until(() => Device.Shown(Result), "the result panel");
+			GameDelegateNative.lastImage = null;
+			Touch.Click(Result + "/ShareButton");
+			Engine.RunFor(0.5f);
+			Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, GameDelegateNative.lastImage.Take(4));
+			Assert.True(GameDelegateNative.lastImageIsShare);
+			Assert.False(Device.Shown(Result + "/UI_Game_Share(Clone)"));
+		}
+		finally { Device.Server.State["difficulty"]["weChatCompititionModule"] = "N"; }
+	}
+
+	[Fact]
+	public void TheFirstMissionTeachesShootingAndAcceptsOnlyTheAskedGesture()
+	{
+		Start(GameInfo.GameModeType.Fuben, "f_1");
+		Assert.True(Engine.RunUntil(() => Engine.AllObjects().Any(o => o.activeInHierarchy && o.name == "Trigger"), 300));
+		FubenTeachTrigger teach = Paved("Untagged", GameInfo.GoodsType.TeachCheck_Shoot).GetComponentInChildren<FubenTeachTrigger>();
+		Collider car = Touch.Find("MyPlayer/car_collision").GetComponent<Collider>();
+		teach.SendMessage("OnTriggerEnter", car);
+		Assert.Equal(4, MyGame.myGameState);
+		Assert.True(Device.Shown(UI + "Body/UI_Game_Teach(Clone)/ShotTipBody"));
+
+		Drag(-100, 0);
+		Assert.Equal(4, MyGame.myGameState);
+		Player.SendMessage("OnFingerTap", new InputControllModel { FingerPos = new Vector2(480, 100) });
+		Assert.True(MyGame.isGameRunning());
+		Assert.Equal("2", Device.Text(UI + "Rockets"));
+
+		teach.SendMessage("OnTriggerExit", car);
+		Assert.False(GameInfo.IsTeachLevelCurFuben);
+		Assert.Equal(XMLTools.ReadItemText("GameSceneStr/GameTeachFinishTips"), Device.Text(UI + "Body/UI_Game_Teach(Clone)/FinishMsgContent"));
+		Assert.Empty(Engine.Exceptions);
 	}
 }

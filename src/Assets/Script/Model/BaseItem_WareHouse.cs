@@ -535,7 +535,7 @@ public class BaseItem_WareHouse : MonoBehaviour
 
     public bool IsFinishTask(TaskModel vmodel)
     {
-        return (vmodel.isFinish.Equals("N"))?false:true;
+        return (vmodel.isFinish.Equals("99"))?true:false;
     }
 
     public bool IsGotReward(TaskModel vmodel)

@@ -72,7 +72,7 @@ public class WareHouseMessageCenter : BaseNetFrameWork
 	{
 
 		this.UIController.hideCheckingUI ();
-		AppServiceBuyShopCopilotRespone netWorkResult = action.resultObj as AppServiceBuyShopCopilotRespone;
+		AppServiceGetMyCarPartsShopListRespone netWorkResult = action.resultObj as AppServiceGetMyCarPartsShopListRespone;
 		this.UIController.retryCheckingBtnActionEvent = onRetryActionWhenLoadRallyItemListError;
 		this.UIController.exitCheckingBtnActionEvent = onExitActionWhenLoadRallyItemListError;
 		if (netWorkResult != null) {

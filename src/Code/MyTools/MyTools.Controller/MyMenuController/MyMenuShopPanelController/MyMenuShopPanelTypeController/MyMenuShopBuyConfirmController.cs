@@ -106,7 +106,7 @@ public class MyMenuShopBuyConfirmController : MonoBehaviour
 		{
 			close();
 			UIController.retryCheckingBtnActionEvent = onRetryActionWhenBuyShopGemError;
-			UIController.showCheckingUI(XMLTools.ReadItemText("MenuSceneStr/BuyGemNotPaidTip") ?? "Payment not completed.", 3, 1, new string[1] { "Ok" }, string.Empty);
+			UIController.showCheckingUI(XMLTools.ReadItemText("MenuSceneStr/BuyGemNotPaidTip"), 3, 1, new string[1] { "Ok" }, string.Empty);
 			return;
 		}
 		buyShopGemAction(appServiceGetPayOrderNumberRespone.orderNumber, payMcode, sendTime);
@@ -171,7 +171,7 @@ public class MyMenuShopBuyConfirmController : MonoBehaviour
 		AppServiceRespone appServiceRespone = action.resultObj as AppServiceRespone;
 		UIController.retryCheckingBtnActionEvent = onRetryActionWhenBuyShopGemError;
 		string text;
-		if (appServiceRespone != null && !string.IsNullOrEmpty(appServiceRespone._msg))
+		if (!string.IsNullOrEmpty(appServiceRespone._msg))
 		{
 			text = appServiceRespone._msg;
 		}

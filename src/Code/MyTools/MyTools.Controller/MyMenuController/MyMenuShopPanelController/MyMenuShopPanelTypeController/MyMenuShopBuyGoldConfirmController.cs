@@ -144,7 +144,7 @@ public class MyMenuShopBuyGoldConfirmController : MonoBehaviour
 		AppServiceBuyShopGoldRespone appServiceBuyShopGoldRespone = action.resultObj as AppServiceBuyShopGoldRespone;
 		UIController.retryCheckingBtnActionEvent = onRetryActionWhenBuyShopGoldError;
 		string text;
-		if (appServiceBuyShopGoldRespone != null && appServiceBuyShopGoldRespone._msg != string.Empty && appServiceBuyShopGoldRespone._msg != null)
+		if (appServiceBuyShopGoldRespone._msg != string.Empty && appServiceBuyShopGoldRespone._msg != null)
 		{
 			text = appServiceBuyShopGoldRespone._msg;
 		}
