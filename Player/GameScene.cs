@@ -2,7 +2,6 @@
 // that the code reads (the road pieces of the map files, the pooled items, AI cars and effects, the
 // count-down clips' events); all else stays a blank placeholder.
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 public static partial class Scenes
@@ -196,11 +195,6 @@ public static partial class Scenes
 			: type == GameInfo.GoodsType.TurnTrackNear_car ? MyIteamCarAI.CarAIType.TurnTrace_near : name.StartsWith("TurnTrack") ? MyIteamCarAI.CarAIType.TurnTrace : MyIteamCarAI.CarAIType.Normal;
 	}
 
-	static T Reflect<T>(object o, string field)
-	{
-		return (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-	}
-
 	// Stands in for the animation events of a widget's clips: when a clip that was played ends, its event
 	// message is sent to the object, as the clip's event at its last frame does. autoPlay: the clip the
 	// Animation plays by itself when the object starts.
@@ -214,13 +208,15 @@ public static partial class Scenes
 			if (autoPlay != null) animation.Play(autoPlay);
 		}
 
+		readonly HashSet<string> playing = new HashSet<string>();
+
 		void LateUpdate()
 		{
-			Animation a = animation;
-			AnimationState clip = Reflect<AnimationState>(a, "current");
-			if (clip == null || a.isPlaying) return;
-			a.Stop();
-			if (events.TryGetValue(clip.name, out string message)) SendMessage(message, SendMessageOptions.DontRequireReceiver);
+			foreach (KeyValuePair<string, string> e in events)
+			{
+				if (animation.IsPlaying(e.Key)) playing.Add(e.Key);
+				else if (playing.Remove(e.Key)) SendMessage(e.Value, SendMessageOptions.DontRequireReceiver);
+			}
 		}
 	}
 }

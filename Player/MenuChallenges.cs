@@ -50,22 +50,24 @@ public static partial class Scenes
 
 		MyMenuShopController arena = pk.myMenuShopController = Child(hall, "ArenaList").AddComponent<MyMenuShopController>();
 		arena.UIController = ui.gameObject;
-		arena.ArenaItemPrefab = Prefab<ArenaItem>("UI/CompititionItem/ArenaItem").gameObject;
-		arena.ArenaItemPrefab.GetComponent<ArenaItem>().CallBackFunction = "OnArenaItemClick";
+		ArenaItem arenaRow = BlankPrefabWith<ArenaItem>("UI/CompititionItem/ArenaItem");
+		arenaRow.CallBackFunction = "OnArenaItemClick";
+		arena.ArenaItemPrefab = arenaRow.gameObject;
 		MyMenuRallyItemListController mine = pk.myMenuPKMatchController = Child(hall, "MyChallengeList").AddComponent<MyMenuRallyItemListController>();
 		mine.UIController = ui.gameObject;
-		mine.MyChallengePrefab = Prefab<MyChallengeItem>("UI/CompititionItem/MyChallengeItem").gameObject;
-		mine.MyChallengePrefab.GetComponent<MyChallengeItem>().CallBackFunction = "OnMyChallengeItemClick";
+		MyChallengeItem mineRow = BlankPrefabWith<MyChallengeItem>("UI/CompititionItem/MyChallengeItem");
+		mineRow.CallBackFunction = "OnMyChallengeItemClick";
+		mine.MyChallengePrefab = mineRow.gameObject;
 
 		// the PK panels and dialogs, and the message center (found by its tag) that the list rows send to
 		ItemMessageController center = Root<ItemMessageController>("PKMessageCenter");
 		GameObject c = center.gameObject;
 		c.tag = "MessageCenter";
 		AcceptChallengePanel accept = center.AcceptChallengePanel = main.AcceptChallengePanel = Panel(c, "AcceptChallengePanel").AddComponent<AcceptChallengePanel>();
-		accept.BuyPropsModuleObject = PropsModule(accept.gameObject, main);
+		accept.BuyPropsModuleObject = BuyPropsModuleOf(accept.gameObject, main);
 		CreateChallengeMatchPanel create = center.CreateChallengeMatchPanel = main.CreateChallengeMatchPanel = ui.CreateChallengeMatchPanel = pk.CreateChallengeMatchPanel
 			= Panel(c, "CreateChallengeMatchPanel").AddComponent<CreateChallengeMatchPanel>();
-		create.buyModule = PropsModule(create.gameObject, main);
+		create.buyModule = BuyPropsModuleOf(create.gameObject, main);
 		create.CreateMatchCallBackObject = ui.gameObject;
 		create.CreateMatchCallBackFunction = "OnCreatePkMatch";
 		create.betModule = Child(create.gameObject, "betModule").AddComponent<BetModule>();
@@ -78,19 +80,19 @@ public static partial class Scenes
 		ViewChallengeResultsPanel view = center.ViewChallengeResultsPanel = main.ViewChallengeResultsPanel = Panel(c, "ViewChallengeResultsPanel").AddComponent<ViewChallengeResultsPanel>();
 		ResultsButtonModuleManagement buttons = view.ResultsButtonModule = Child(view.gameObject, "ResultsButtonModule").AddComponent<ResultsButtonModuleManagement>();
 		buttons.PanelObject = view.gameObject;
-		buttons.Default = Hidden(buttons.gameObject, "Default");
-		buttons.GetBonus = Hidden(buttons.gameObject, "GetBonus");
-		buttons.ReChallenge = Hidden(buttons.gameObject, "ReChallenge");
+		buttons.Default = HiddenChild(buttons.gameObject, "Default");
+		buttons.GetBonus = HiddenChild(buttons.gameObject, "GetBonus");
+		buttons.ReChallenge = HiddenChild(buttons.gameObject, "ReChallenge");
 		center.MCCDialogManagement_NotFinish = main.continuePKMatchPanel = Panel(c, "ContinueDialog").AddComponent<MCCDialogManagement>();
 		center.MCCDialogManagement_Wait = main.waitPKMatchPanel = Panel(c, "WaitDialog").AddComponent<MCCDialogManagement>();
 		MCCDialogManagement_AutoFinish finished = center.MCCDialogManagement_AutoFinish = main.autoFinishPanel = Panel(c, "AutoFinishDialog").AddComponent<MCCDialogManagement_AutoFinish>();
-		finished.FaileObject = Hidden(finished.gameObject, "FaileObject");
-		finished.GetBonusObject = Hidden(finished.gameObject, "GetBonusObject");
+		finished.FaileObject = HiddenChild(finished.gameObject, "FaileObject");
+		finished.GetBonusObject = HiddenChild(finished.gameObject, "GetBonusObject");
 		finished.HttpService_SetPKMatchInformationRead = c.AddComponent<HttpService_SetPKMatchInformationRead>();   // runs after the dialog closed
 	}
 
 	// A BuyPropsModule with its services: the shop's props come back to CombieData, a bought prop to ClickBuySuccess.
-	static BuyPropsModule PropsModule(GameObject panel, MainController main)
+	static BuyPropsModule BuyPropsModuleOf(GameObject panel, MainController main)
 	{
 		BuyPropsModule props = Child(panel, "BuyPropsModule").AddComponent<BuyPropsModule>();
 		props.HttpService_GetShopList = props.gameObject.AddComponent<HttpService_GetShopList>();
@@ -101,7 +103,7 @@ public static partial class Scenes
 		return props;
 	}
 
-	static GameObject Hidden(GameObject parent, string name)
+	static GameObject HiddenChild(GameObject parent, string name)
 	{
 		GameObject o = Child(parent, name);
 		o.SetActive(false);
@@ -110,7 +112,7 @@ public static partial class Scenes
 
 	// A prefab that is not written: the blank prefab of that path carrying the component, whose inspector
 	// values the caller sets (each copy made from it gets them).
-	static T Prefab<T>(string path) where T : Component
+	static T BlankPrefabWith<T>(string path) where T : Component
 	{
 		GameObject prefab = (GameObject)Resources.Load(path);
 		T[] found = prefab.GetComponents<T>();

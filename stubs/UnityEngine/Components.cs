@@ -84,6 +84,7 @@ namespace UnityEngine
         }
         public void Stop() => current = null;
         public bool isPlaying => current != null && (Engine.now - startedAt) * Math.Abs(current.speed) < current.length;
+        public bool IsPlaying(string name) => isPlaying && current.name == name;
     }
 
     public class Camera : Behaviour

@@ -39,10 +39,18 @@ public class ChallengeTests
 		return m;
 	}
 
-	// The PK hall, and the path of the arena row whose creator has that name.
+	// The PK hall, opened once the Menu's panels slid away at start (it shows when its list came).
+	static void Hall()
+	{
+		Device.Until(() => !Device.Shown("UIController/CompititionPanel"), "the Menu at rest");
+		Touch.Click("UIController", "JingjiBtnOnClick");
+		Shows("UIController/CompititionPanel", "the PK hall");
+	}
+
+	// The path of the arena row whose creator has that name.
 	static string ArenaRow(string creator)
 	{
-		Touch.Click("UIController", "JingjiBtnOnClick");
+		Hall();
 		GameObject row = null;
 		Device.Until(() => (row = Engine.AllObjects().FirstOrDefault(o => o.name == "UserName" && o.activeInHierarchy && Touch.PathOf(o).StartsWith(Arena) && Device.Text(Touch.PathOf(o)) == creator)) != null, "the arena row of " + creator);
 		return Touch.PathOf(row.transform.parent.gameObject);
@@ -50,8 +58,7 @@ public class ChallengeTests
 
 	static void MyChallenges()
 	{
-		Touch.Click("UIController", "JingjiBtnOnClick");
-		Shows("UIController/CompititionPanel/Tabs/MyChallengeTab", "the PK hall");
+		Hall();
 		Touch.Click("UIController/CompititionPanel/Tabs/MyChallengeTab");
 		Shows(Mine + "0/StateLabel", "my challenges");
 	}
@@ -179,9 +186,7 @@ public class ChallengeTests
 	public void AWorldChallengeTakesTheChosenBetAndStartsTheRace()
 	{
 		Device.EnterMenu();
-		Device.Until(() => !Device.Shown("UIController/CompititionPanel"), "the PK hall slid away at start");
-		Touch.Click("UIController", "JingjiBtnOnClick");
-		Shows("UIController/CompititionPanel/WorldChallengeButton", "the PK hall");
+		Hall();
 		Assert.False(Device.Shown("UIController/CompititionPanel/WeChatChallengeButton"));   // the server keeps WeChat matches off
 		Touch.Click("UIController/CompititionPanel/WorldChallengeButton");
 		Device.Until(() => Device.Text(Center + "CreateChallengeMatchPanel/betModule/Grid/1BetItem/Text") == "银牌场", "the bet tiers");
@@ -205,8 +210,7 @@ public class ChallengeTests
 		Device.Server.State["difficulty"]["weChatCompititionModule"] = "Y";
 		try { Device.EnterMenu(); }
 		finally { Device.Server.State["difficulty"]["weChatCompititionModule"] = "N"; }
-		Touch.Click("UIController", "JingjiBtnOnClick");
-		Shows("UIController/CompititionPanel/WeChatChallengeButton", "the WeChat challenge button");
+		Hall();
 		Touch.Click("UIController/CompititionPanel/WeChatChallengeButton");
 		Shows(Center + "CreateChallengeMatchPanel/betModule/Grid/0BetItem", "the bet tiers");
 		Touch.Click(Center + "CreateChallengeMatchPanel", "OnStartButtonClick");
@@ -241,7 +245,7 @@ public class ChallengeTests
 	}
 
 	[Fact]
-	public void AWonMatchPaysItsPrizeOnce()
+	public void AWonMatchPaysItsPrize()
 	{
 		Device.EnterMenu();
 		JsonObject won = AddMatch("0", "me", "2", "Dan", "2", "1", "me");

@@ -89,7 +89,7 @@ public class RaceTests
 		float hp = Player.mHealth.Health;
 		Hit(Paved("AICar"));
 		Assert.True(Player.mHealth.Health < hp);
-		Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions.Select(e => e.ToString())));
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
@@ -132,7 +132,6 @@ public class RaceTests
 		Assert.True(Engine.RunUntil(() => Device.Shown(Continue), 30 * 30), "the oil runs out again");
 		Assert.Equal("2", Device.Text(Continue + "/needGemOrItemCount"));
 		int gem = ServerGem;
-		System.Console.WriteLine("UIDS [" + AppUserDataManager.curUserDataInfo().userId + "] [" + AppUserDataManager.curUserId + "] [" + Device.Server.State["player"]["userInfo"]["id"] + "]");
 		Touch.Click(Continue + "/Item");
 		Device.Until(() => !Device.Shown(Continue), "the gem refill");
 		Assert.Equal(gem - 2, ServerGem);
