@@ -6,10 +6,11 @@ using UnityEngine;
 
 public static class Touch
 {
-	// The live object at a path of names from its root ("LaunchUI/LoginPanel/LoginButton"), active ones first.
+	// The live object at a path of names from its root ("LaunchUI/LoginPanel/LoginButton"), else one whose
+	// path ends so; active ones first.
 	public static GameObject Find(string path)
 	{
-		var all = Engine.AllObjects().Where(o => PathOf(o) == path || PathOf(o).EndsWith("/" + path)).ToList();
+		var all = Engine.AllObjects().Where(o => PathOf(o) == path || PathOf(o).EndsWith("/" + path)).OrderBy(o => PathOf(o) != path).ToList();
 		return all.FirstOrDefault(o => o.activeInHierarchy) ?? all.FirstOrDefault();
 	}
 

@@ -580,7 +580,6 @@ public class MyGame : MonoBehaviour {
 	public void setGameRaceStart() {
 		Time.timeScale = 1;
 		mPlayer.GameStart();
-		mPlayer.OpenInputCheck();
 		setMyGameState(2);
 	}
 	

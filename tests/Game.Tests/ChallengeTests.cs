@@ -26,6 +26,16 @@ public class ChallengeTests
 
 	static void Shows(string path, string what) { Device.Until(() => Device.Shown(path), what); }
 
+	// Go on the first mission of the map, from its pre-race panel.
+	static void GoOnTheFirstMission()
+	{
+		Touch.Click("UIController", "bsBtnOnClick");
+		Shows(Map + "spwanItem_0/title", "the mission map");
+		Touch.Click(Map + "spwanItem_0", "onItemClick");
+		Shows("UIController/MissionBeginRaceCtrl/itemListGrid/spwanItem_0", "the pre-race panel");
+		Touch.Click("UIController/MissionBeginRaceCtrl", "goRallyBtnOnClick");
+	}
+
 	// A match in the server's state; "me" stands for the player of this device, any other name for a rival.
 	static JsonObject AddMatch(string type, string creator, string createStat, string joiner = null, string joinStat = null, string finish = "0", string winner = "")
 	{
@@ -84,15 +94,27 @@ public class ChallengeTests
 	}
 
 	[Fact]
+	public void AMissionAboveThePlayersLevelIsRefusedWithoutAsking()
+	{
+		JsonNode first = Device.Server.State["fuben"]["list"][0]["sons"][0];
+		first["needUserLevel"] = 7;   // the new player is level 6
+		try
+		{
+			Device.EnterMenu();
+			GoOnTheFirstMission();
+			Device.Until(() => Device.Text(Alert + "/mTitle") == XMLTools.ReadItemText("MenuSceneStr/FubenUserLevelNotMatchTitTips"), "the level refusal");
+			Assert.Equal(string.Format(XMLTools.ReadItemText("MenuSceneStr/FubenUserLevelNotMatchTips"), 7, "关卡1"), Device.Text(Alert + "/mContent"));
+			Assert.Equal(10, (int)ServerUser["tili"]);   // fubenDetail not asked: it takes the stamina
+		}
+		finally { first["needUserLevel"] = 1; }
+	}
+
+	[Fact]
 	public void TooLittleStaminaForAMissionOpensTheStaminaShop()
 	{
 		Device.EnterMenu();
 		ServerUser["tili"] = 0;   // spent on another device
-		Touch.Click("UIController", "bsBtnOnClick");
-		Device.Until(() => Device.Shown(Map + "spwanItem_0/title"), "the mission map");
-		Touch.Click(Map + "spwanItem_0", "onItemClick");
-		Shows("UIController/MissionBeginRaceCtrl/itemListGrid/spwanItem_0", "the pre-race panel");
-		Touch.Click("UIController/MissionBeginRaceCtrl", "goRallyBtnOnClick");
+		GoOnTheFirstMission();
 		Device.Until(() => Device.Text(Alert + "/mTitle") == XMLTools.ReadItemText("MenuSceneStr/AlertMsgNoTiliTit"), "the no-stamina alert");
 		Touch.Click(Alert, "leftBtnOnClick");
 		Shows("UIController/ShopPanelCrtl", "the stamina shop");
@@ -245,13 +267,17 @@ public class ChallengeTests
 	}
 
 	[Fact]
-	public void AWonMatchPaysItsPrize()
+	public void MyResultsPayAWinMarkAnUnjoinedMatchReadAndRevengeALoss()
 	{
 		Device.EnterMenu();
 		JsonObject won = AddMatch("0", "me", "2", "Dan", "2", "1", "me");
+		AddMatch("0", "me", "2", null, null, "1");
+		AddMatch("0", "Eve", "2", "me", "2", "1", "Eve");
+		ServerUser["hasNewPkMatch"] = "Y";
 		MyChallenges();
 		Assert.Equal("Win", Device.Text(Mine + "0/StateLabel"));
 		Assert.Equal("+180", Device.Text(Mine + "0/Bonus"));
+		Assert.Equal("-100", Device.Text(Mine + "2/Bonus"));
 		Touch.Click(Mine + "0", "OnItemClick");
 		Shows(Center + "ViewChallengeResultsPanel/ResultsButtonModule/GetBonus", "the Get Bonus button");
 		Assert.Equal("Dan", Device.Text(Center + "ViewChallengeResultsPanel/CarPkModule_Result/JoinUserName"));
@@ -259,16 +285,15 @@ public class ChallengeTests
 		Device.Until(() => (string)won["winnerReward"] == "Y" && !Device.Shown(Center + "ViewChallengeResultsPanel/ResultsButtonModule/GetBonus"), "the prize taken");
 		Assert.Equal(5600 + 180, (int)ServerUser["gold"]);
 		Device.Until(() => Device.Text("UIController/TopUserInfoPanel/userGold/label") == "5780", "the gold counter");
-	}
 
-	[Fact]
-	public void ALostMatchIsRevengedAgainstItsWinner()
-	{
-		Device.EnterMenu();
-		AddMatch("0", "Eve", "2", "me", "2", "1", "Eve");
-		MyChallenges();
-		Assert.Equal("-100", Device.Text(Mine + "0/Bonus"));
-		Touch.Click(Mine + "0", "OnItemClick");
+		Touch.Click(Mine + "1", "OnItemClick");
+		Device.Until(() => Device.Text(Center + "AutoFinishDialog/NoteLabelTitle") == XMLTools.ReadItemText("MenuSceneStr/NoJoinUser_AutoFinishTitle"), "the no-one-joined dialog");
+		Assert.False(Device.Shown(Center + "AutoFinishDialog/GetBonusObject"));
+		Touch.Click(Center + "AutoFinishDialog", "OnEnterButtonClick");
+		Device.Until(() => (string)ServerUser["hasNewPkMatch"] == "N" && !Device.Shown(Alert), "the result marked read");
+		Assert.False(Device.Shown(Center + "AutoFinishDialog"));
+
+		Touch.Click(Mine + "2", "OnItemClick");
 		Shows(Center + "ViewChallengeResultsPanel/ResultsButtonModule/ReChallenge", "the Rematch button");
 		Touch.Click(Center + "ViewChallengeResultsPanel/ResultsButtonModule", "OnReChallengeButtonClick");
 		ToTheRace(GameInfo.GameModeType.Compitition);
@@ -279,39 +304,17 @@ public class ChallengeTests
 	}
 
 	[Fact]
-	public void AMatchNobodyJoinedIsMarkedRead()
+	public void AWeChatLinkOrAPKBackFromTheGameOpensItsMatchButNotOneBetweenOthers()
 	{
 		Device.EnterMenu();
-		AddMatch("0", "me", "2", null, null, "1");
-		ServerUser["hasNewPkMatch"] = "Y";
-		MyChallenges();
-		Touch.Click(Mine + "0", "OnItemClick");
-		Device.Until(() => Device.Text(Center + "AutoFinishDialog/NoteLabelTitle") == XMLTools.ReadItemText("MenuSceneStr/NoJoinUser_AutoFinishTitle"), "the no-one-joined dialog");
-		Assert.False(Device.Shown(Center + "AutoFinishDialog/GetBonusObject"));
-		Touch.Click(Center + "AutoFinishDialog", "OnEnterButtonClick");
-		Device.Until(() => (string)ServerUser["hasNewPkMatch"] == "N" && !Device.Shown(Alert), "the result marked read");
-		Assert.False(Device.Shown(Center + "AutoFinishDialog"));
-	}
-
-	[Fact]
-	public void AWeChatLinkOpensItsChallengeButNotOneBetweenOthers()
-	{
-		Device.EnterMenu();
-		JsonObject open = AddMatch("2", "Fay", "2"), others = AddMatch("0", "Fay", "2", "Gus", "2", "1", "Gus");
+		JsonObject open = AddMatch("2", "Fay", "2"), others = AddMatch("0", "Fay", "2", "Gus", "2", "1", "Gus"), mine = AddMatch("0", "me", "2");
 		GameObject.Find("UnityGameDelegate").SendMessage("OnAcceptChallenge", open["id"].ToString());
 		Device.Until(() => Device.Text(Center + "AcceptChallengePanel/CarPkModuleObject/UserName") == "Fay", "the accept panel of the linked match");
 		Touch.Click(Center + "AcceptChallengePanel", "OnCanCelButtonClick");
 		GameObject.Find("UnityGameDelegate").SendMessage("OnAcceptChallenge", others["id"].ToString());
 		Device.Until(() => Device.Text(Alert + "/mContent") == XMLTools.ReadItemText("MenuSceneStr/PKMatchCanNotInTip"), "the can-not-join alert");
-	}
-
-	[Fact]
-	public void APKReturnedFromTheGameShowsWhatItWaitsFor()
-	{
-		Device.EnterMenu();
-		JsonObject m = AddMatch("0", "me", "2");
 		// what the Game scene leaves when the creator's race result was sent (mGame.cs), then back to the Menu
-		GameInfo.curCompititionPlayResultModel = MyModel.modelWithJsonString<CompititionMatchItemModel>(m.ToJsonString());
+		GameInfo.curCompititionPlayResultModel = MyModel.modelWithJsonString<CompititionMatchItemModel>(mine.ToJsonString());
 		AutoFade.LoadLevel(1, 0.5f, 1, Color.black);
 		Device.Until(() => Device.Text(Center + "WaitDialog/NoteLabelTitle") == XMLTools.ReadItemText("MenuSceneStr/WaitChallengeTitle"), "the waiting-for-challengers dialog");
 		Assert.Null(GameInfo.curCompititionPlayResultModel);

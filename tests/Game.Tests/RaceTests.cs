@@ -8,14 +8,16 @@ using Xunit;
 public class RaceTests
 {
 	const string UI = "GameUI/", Result = "GameUI/Body/Center/ResultPanel", Continue = "GameUI/Top/UserContinuePanel";
+	const string Map = "UIController/MissionPanelCtrl/itemGrid/";
 
 	static MyPlayer Player => MyGame.m_Game.mPlayer;
 
-	// The Menu's part: the race's detail from the server, the mode, then Loading -> Game.
+	// The Menu's part: the race's detail from the server, the mode, then Loading -> Game (a PK: the Menu joins
+	// the rival's match, which fetches the detail and loads the race).
 	static void Enter(GameInfo.GameModeType mode, string fuben = "f_2")
 	{
-		Device.StartAsNamedGuest();
-		MonoBehaviour menu = (MyLaunch)Object.FindObjectOfType(typeof(MyLaunch));
+		Device.EnterMenu();
+		MainController menu = (MainController)Object.FindObjectOfType(typeof(MainController));
 		object reply = null;
 		MyControllerAction.SuccessCallBack done = a => reply = a.resultObj;
 		if (mode == GameInfo.GameModeType.Fuben)
@@ -23,17 +25,15 @@ public class RaceTests
 		else if (mode == GameInfo.GameModeType.Race)
 			new AppActions.GetEnterRally(menu) { request = new AppServiceGetEnterRallyRequest { groupId = "1" }, successCallBackFunc = done }.run();
 		else
+			menu.joinPKMatchAction(301);
+		if (mode != GameInfo.GameModeType.Compitition)
 		{
-			Device.Server.State["matches"][0]["joinInfo"] = new JsonObject { ["userId"] = AppUserDataManager.curUserId, ["stat"] = "1" };
-			GameInfo.curCompititionModeIsJoinUser = "Y";
-			new AppActions.GetPKMatchDetail(menu) { request = new AppServiceGetPKMatchDetailRequest { matchId = "301" }, successCallBackFunc = done }.run();
+			Device.Until(() => reply != null, "the race's detail");
+			if (reply is AppServiceGetFubenDetailRespone f) { AppGameDataManager.setFubenDetail(f.fubenDetail); GameInfo.curFubenLevel = int.Parse(fuben.Substring(2)); }
+			if (reply is AppServiceGetEnterRallyRespone r) AppGameDataManager.setRallyDetail(r.info);
+			GameInfo.curGameModeType = mode;
+			LoadingManager.loadScene("Game");
 		}
-		Device.Until(() => reply != null, "the race's detail");
-		if (reply is AppServiceGetFubenDetailRespone f) { AppGameDataManager.setFubenDetail(f.fubenDetail); GameInfo.curFubenLevel = int.Parse(fuben.Substring(2)); }
-		if (reply is AppServiceGetEnterRallyRespone r) AppGameDataManager.setRallyDetail(r.info);
-		if (reply is AppServiceGetPKMatchDetailRespone p) AppGameDataManager.setPKMatchDetail(p.info);
-		GameInfo.curGameModeType = mode;
-		LoadingManager.loadScene("Game");
 		Device.Until(() => Engine.CurrentSceneName == "Game", "the Game scene");
 	}
 
@@ -41,6 +41,7 @@ public class RaceTests
 	{
 		Enter(mode, fuben);
 		Assert.True(Engine.RunUntil(MyGame.isGameRunning, 300), "the count-down ends");
+		Player.SendMessage("OpenInputCheck");   // the start animation's event, as the engine sends it
 	}
 
 	// A collision of the player's car, as the engine reports it.
@@ -78,6 +79,10 @@ public class RaceTests
 
 		Drag(-100, 0);
 		Engine.RunFor(1);
+		Assert.True(Player.getCarRealRacePosX() > -1);   // no steering before the start animation opens the input
+		Player.SendMessage("OpenInputCheck");
+		Drag(-100, 0);
+		Engine.RunFor(1);
 		Assert.True(Player.getCarRealRacePosX() < -2);
 		Drag(0, 100);
 		Assert.True(Player.getIsHighSpeedUsing());
@@ -112,6 +117,23 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void ACareerRaceWonAtTheEndPointSendsTheWinAndUnlocksTheNextMission()
+	{
+		Start(GameInfo.GameModeType.Fuben, "f_1");
+		MyGame.m_Game.mScene.SendMessage("PassFuBenEndPoint");   // the end point's trigger, as the engine calls it
+		Assert.True(MyGame.isWinGame());
+		Device.Until(() => Device.Shown(Result), "the result panel");
+		Assert.Equal("f_1", (string)Device.Server.State["player"]["userInfo"]["topFubenPk"]);
+		Touch.Click(Result + "/BackButton");
+		Device.Until(() => Engine.CurrentSceneName == "Menu" && !string.IsNullOrEmpty(Device.Text("UIController/TeachTips0/msg")), "the idle Menu");
+		GameObject menu = ((UIController)Object.FindObjectOfType(typeof(UIController))).gameObject;   // Touch.Find("UIController") may answer a placeholder child of that name
+		menu.SendMessage("bsBtnOnClick", menu);
+		Device.Until(() => Device.Shown(Map + "spwanItem_1/title"), "the mission map");
+		Assert.False(Device.Shown(Map + "spwanItem_1/lockIcon"));
+		Assert.True(Device.Shown(Map + "spwanItem_2/lockIcon"));
+	}
+
+	[Fact]
 	public void StartItemsAreOfferedAfterTheCountDownAndPropsOrGemsBuyMoreOil()
 	{
 		Enter(GameInfo.GameModeType.Race);
@@ -131,8 +153,15 @@ public class RaceTests
 
 		Assert.True(Engine.RunUntil(() => Device.Shown(Continue), 30 * 30), "the oil runs out again");
 		Assert.Equal("2", Device.Text(Continue + "/needGemOrItemCount"));
-		int gem = ServerGem;
+		string fill = AppConst.apiUrlRallyFillOillByGem;
+		AppConst.apiUrlRallyFillOillByGem = AppConst.apiUrlPkFillOillByGem;   // a reply whose mcode is for another refill
 		Touch.Click(Continue + "/Item");
+		Device.Until(() => Device.Shown(UI + "Body/mAlert/mContent"), "the refusal");
+		Assert.StartsWith("mcode error", Device.Text(UI + "Body/mAlert/mContent"));
+		Assert.False(Player.mCar.IsHaveOil());
+		AppConst.apiUrlRallyFillOillByGem = fill;
+		int gem = ServerGem;
+		Touch.Click(UI + "Body/mAlert", "leftBtnOnClick");
 		Device.Until(() => !Device.Shown(Continue), "the gem refill");
 		Assert.Equal(gem - 2, ServerGem);
 		Assert.False(Device.Shown("GameUI/Body/mAlert/mContent"));
@@ -195,6 +224,10 @@ public class RaceTests
 		Assert.Equal("1", (string)match["finish"]);
 		Assert.True(float.Parse((string)match["joinInfo"]["userUseTime"]) > 5);
 		Assert.Equal("1", GameInfo.curCompititionPlayResultModel.finish);
+		Touch.Click(Result + "/BackButton");
+		Device.Until(() => Device.Shown("PKMessageCenter/ViewChallengeResultsPanel"), "the PK result on the Menu");
+		Assert.Equal("Rival", Device.Text("PKMessageCenter/ViewChallengeResultsPanel/CarPkModule_Result/UserName"));
+		Assert.Null(GameInfo.curCompititionPlayResultModel);
 	}
 
 	[Fact]
