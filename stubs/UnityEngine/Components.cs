@@ -209,7 +209,7 @@ namespace UnityEngine
     public static class GUI
     {
         // 按下: 仅在 SendMessage 派发之中 (玩家的点击 Touch.Click(path, "OnGUI")); 帧循环从不调用 OnGUI
-        public static bool Button(Rect position, string text) => Array.Exists(new System.Diagnostics.StackTrace().GetFrames(), f => f.GetMethod()?.DeclaringType == typeof(Engine) && f.GetMethod().Name == nameof(Engine.Send));
+        public static bool Button(Rect position, string text) => Engine.sending > 0;
     }
     public static class GUILayout
     {

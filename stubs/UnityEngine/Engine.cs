@@ -432,7 +432,14 @@ namespace UnityEngine
         }
 
         // ---------- SendMessage ----------
+        internal static int sending;   // SendMessage 派发的层数 (GUI.Button 只在派发之中按下)
         internal static void Send(GameObject g, string name, object value, SendMessageOptions options, bool broadcast)
+        {
+            sending++;
+            try { SendNow(g, name, value, options, broadcast); }
+            finally { sending--; }
+        }
+        static void SendNow(GameObject g, string name, object value, SendMessageOptions options, bool broadcast)
         {
             bool any = false;
             foreach (GameObject x in broadcast ? Tree(g) : new List<GameObject> { g })
