@@ -37,9 +37,7 @@ public static partial class Scenes
 		game.mGameStartCameraAni = camera.gameObject.AddComponent<GameStartCameraAni>();
 		Root<MyWind>("Wind").cameraObj = camera.transform;
 
-		InputController input = Root<InputController>("Input");
-		input.ClickReceiverList = new GameObject[] { car };
-		input.DragReceiverList = new GameObject[] { car };
+		Gestures(car, car);
 
 		MyUI ui = Root<MyUI>("GameUI");
 		GameObject go = ui.gameObject;

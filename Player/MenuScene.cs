@@ -10,7 +10,10 @@ public static partial class Scenes
 		DThreeController garage = Root<DThreeController>("DThreeController");
 		main.DThreeController = garage.gameObject;
 		garage.MainController = main.gameObject;
+		garage.Camera3dPovit = Child(garage.gameObject, "Camera3dPovit");
+		garage.Camera3dPovit.AddComponent<ViewControll>();
 		Root<MySound>("MySound");
+		Gestures(ui.gameObject, garage.gameObject);
 		ui.teachTipsCtrl = new MyMenuTeachTipsController[6];
 		for (int i = 0; i < ui.teachTipsCtrl.Length; i++)
 			ui.teachTipsCtrl[i] = Child(ui.gameObject, "TeachTips" + i).AddComponent<MyMenuTeachTipsController>();

@@ -69,6 +69,14 @@ public static partial class Scenes
 		return o;
 	}
 
+	// The scene's InputController: it hands the finger gestures on to the tap and drag receivers its inspector lists.
+	public static void Gestures(GameObject taps, GameObject drags)
+	{
+		InputController input = Root<InputController>("Input");
+		input.ClickReceiverList = new GameObject[] { taps };
+		input.DragReceiverList = new GameObject[] { drags };
+	}
+
 	// A panel that the scene holds hidden until the code shows it.
 	public static GameObject Panel(GameObject parent, string name)
 	{

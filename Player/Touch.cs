@@ -28,13 +28,49 @@ public static class Touch
 		return found.Length > 0 ? found[0] : null;
 	}
 
-	// A tap on a button: its UIButtonMessage, else SendMessage(method or "OnClick") with the button, as NGUI sends it.
-	public static void Click(string path, string method = null)
+	public static GameObject Visible(string path)
 	{
 		GameObject o = Find(path);
 		if (o == null || !o.activeInHierarchy) throw new InvalidOperationException("no visible object " + path);
+		return o;
+	}
+
+	// A tap on a button: its UIButtonMessage, else SendMessage(method or "OnClick") with the button, as NGUI sends it.
+	public static void Click(string path, string method = null)
+	{
+		GameObject o = Visible(path);
 		if (method == null && Has<UIButtonMessage>(o) != null) o.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		else o.SendMessage(method ?? "OnClick", o, SendMessageOptions.DontRequireReceiver);
+	}
+
+	// A contact of two objects, as physics reports it to the object whose handler takes it: a collision with the
+	// other (touching at the other's position, the normal pointing back to the object), or the other's collider
+	// entering (OnTriggerEnter) or leaving (OnTriggerExit) its trigger.
+	public static void Collide(GameObject o, GameObject other)
+	{
+		Vector3 at = other.transform.position;
+		o.SendMessage("OnCollisionEnter", new Collision(other, new ContactPoint(at, (o.transform.position - at).normalized)), SendMessageOptions.DontRequireReceiver);
+	}
+
+	public static void Trigger(GameObject o, GameObject other, string message = "OnTriggerEnter")
+	{
+		Collider collider = Has<Collider>(other);
+		if (collider == null) throw new InvalidOperationException("no collider on " + PathOf(other));
+		o.SendMessage(message, collider, SendMessageOptions.DontRequireReceiver);
+	}
+
+	// A drag on the touch screen from its centre, as FingerGestures reports it to the scene's InputController.
+	public static void Drag(Vector2 delta)
+	{
+		FingerGestures.Drag(new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f), delta);
+	}
+
+	// A message from the native (Android/WeChat) side, as UnitySendMessage delivers it: to the object of that name.
+	public static void Native(string name, string method, string text)
+	{
+		GameObject o = GameObject.Find(name);
+		if (o == null) throw new InvalidOperationException("no object " + name);
+		o.SendMessage(method, text, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public static void Type(string path, string text)
@@ -51,6 +87,7 @@ public static class Touch
 		foreach (GameObject o in Engine.AllObjects().Where(o => o.activeInHierarchy))
 		{
 			if (Has<UIPanel>(o) != null) sb.AppendLine("[panel] " + PathOf(o));
+			if (o.tag == "AICar" || o.tag == "MyItems" || o.tag == "Obstacle") sb.AppendLine("[" + o.tag + "] " + PathOf(o) + " " + o.transform.position);
 			UILabel label = Has<UILabel>(o);
 			if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) sb.AppendLine(PathOf(o) + ": " + label.text);
 		}

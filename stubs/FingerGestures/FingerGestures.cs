@@ -1,4 +1,5 @@
-// Stand-in for FingerGestures 2.x (not the real library): the static gesture events, which fire only when code raises them.
+// Stand-in for FingerGestures 2.x (not the real library): the static gesture events, raised by the touch screen's
+// gestures (Tap, Drag) that the Player and the tests make with one finger.
 using UnityEngine;
 
 public class FingerGestures : MonoBehaviour
@@ -24,4 +25,17 @@ public class FingerGestures : MonoBehaviour
 	public static event FingerStationaryBeginEventHandler OnFingerStationaryBegin;
 	public static event FingerStationaryEventHandler OnFingerStationary;
 	public static event FingerStationaryEndEventHandler OnFingerStationaryEnd;
+
+	public static void Tap(Vector2 fingerPos)
+	{
+		if (OnFingerTap != null) OnFingerTap(0, fingerPos, 1);
+	}
+
+	// A drag from a point by a delta: it begins, moves once and ends.
+	public static void Drag(Vector2 startPos, Vector2 delta)
+	{
+		if (OnFingerDragBegin != null) OnFingerDragBegin(0, startPos, startPos);
+		if (OnFingerDragMove != null) OnFingerDragMove(0, startPos + delta, delta);
+		if (OnFingerDragEnd != null) OnFingerDragEnd(0, startPos + delta);
+	}
 }

@@ -108,6 +108,11 @@ namespace UnityEngine
             int minFrames = (int)Math.Ceiling(seconds / Step - 1e-3);
             for (int f = 0; now < end && !(f >= minFrames && timeScale <= 0); f++) Frame();
         }
+        // 应用切到后台 (true) 或回到前台 (false): 像 Unity 播放器一样把 OnApplicationPause 发给所有激活的对象
+        public static void ApplicationPause(bool paused)
+        {
+            foreach (GameObject r in roots.ToArray()) Send(r, "OnApplicationPause", paused, SendMessageOptions.DontRequireReceiver, true);
+        }
         public static void Reset()
         {
             foreach (GameObject g in AllObjects()) { g.destroyed = true; foreach (Component c in g.comps) c.destroyed = true; }

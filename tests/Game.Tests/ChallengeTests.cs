@@ -308,10 +308,10 @@ public class ChallengeTests
 	{
 		Device.EnterMenu();
 		JsonObject open = AddMatch("2", "Fay", "2"), others = AddMatch("0", "Fay", "2", "Gus", "2", "1", "Gus"), mine = AddMatch("0", "me", "2");
-		GameObject.Find("UnityGameDelegate").SendMessage("OnAcceptChallenge", open["id"].ToString());
+		Touch.Native("UnityGameDelegate", "OnAcceptChallenge", open["id"].ToString());
 		Device.Until(() => Device.Text(Center + "AcceptChallengePanel/CarPkModuleObject/UserName") == "Fay", "the accept panel of the linked match");
 		Touch.Click(Center + "AcceptChallengePanel", "OnCanCelButtonClick");
-		GameObject.Find("UnityGameDelegate").SendMessage("OnAcceptChallenge", others["id"].ToString());
+		Touch.Native("UnityGameDelegate", "OnAcceptChallenge", others["id"].ToString());
 		Device.Until(() => Device.Text(Alert + "/mContent") == XMLTools.ReadItemText("MenuSceneStr/PKMatchCanNotInTip"), "the can-not-join alert");
 		// what the Game scene leaves when the creator's race result was sent (mGame.cs), then back to the Menu
 		GameInfo.curCompititionPlayResultModel = MyModel.modelWithJsonString<CompititionMatchItemModel>(mine.ToJsonString());

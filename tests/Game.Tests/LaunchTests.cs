@@ -89,7 +89,7 @@ public class LaunchTests
 	{
 		Device.StartAsNamedGuest();
 		Touch.Click(Alert, "rightBtnOnClick");  // dismiss the "not bound" tip
-		GameObject.Find("UnityGameDelegate").SendMessage("OnAndroidBackKeyPress");
+		Touch.Native("UnityGameDelegate", "OnAndroidBackKeyPress", "");
 		Assert.Equal(XMLTools.ReadItemText("LaunchSceneErrorStr/ExitGameAlertStr"), AlertText());
 		Touch.Click(Alert, "leftBtnOnClick");
 		Assert.True(Engine.QuitRequested);

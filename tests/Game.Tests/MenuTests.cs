@@ -12,7 +12,7 @@ public class MenuTests
 
 	static JsonNode ServerUser { get { return Device.Server.State["player"]["userInfo"]; } }
 
-	static void Resume() { GameObject.Find("UnityGameDelegate").SendMessage("OnApplicationPause", false); }
+	static void Resume() { Engine.ApplicationPause(true); Engine.ApplicationPause(false); }
 
 	[Fact]
 	public void LoadingShowsATipAndLoadsTheNextScene()

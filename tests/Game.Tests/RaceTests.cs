@@ -47,7 +47,7 @@ public class RaceTests
 	// A collision of the player's car, as the engine reports it.
 	static void Hit(GameObject target)
 	{
-		Player.GetComponent<CrashController>().OnCollisionEnter(new Collision(target, new ContactPoint(target.transform.position, Vector3.back)));
+		Touch.Collide(Player.gameObject, target);
 	}
 
 	static GameObject Paved(string tag, GameInfo.GoodsType type = GameInfo.GoodsType.None)
@@ -57,7 +57,7 @@ public class RaceTests
 
 	static void Drag(float x, float y)
 	{
-		Player.SendMessage("OnFingerDragMove", new InputControllModel { Delta = new Vector2(x, y) });
+		Touch.Drag(new Vector2(x, y));
 	}
 
 	static UserPropListItemModel Prop(string pk) { return AppUserDataManager.curUserRallyItemList().getItemByPk(pk); }
@@ -254,20 +254,24 @@ public class RaceTests
 		Start(GameInfo.GameModeType.Fuben, "f_1");
 		Assert.True(Engine.RunUntil(() => Engine.AllObjects().Any(o => o.activeInHierarchy && o.name == "Trigger"), 300));
 		FubenTeachTrigger teach = Paved("Untagged", GameInfo.GoodsType.TeachCheck_Shoot).GetComponentInChildren<FubenTeachTrigger>();
-		Collider car = Touch.Find("MyPlayer/car_collision").GetComponent<Collider>();
-		teach.SendMessage("OnTriggerEnter", car);
+		GameObject car = Touch.Find("MyPlayer/car_collision");
+		Touch.Trigger(teach.gameObject, car);
 		Assert.Equal(4, MyGame.myGameState);
 		Assert.True(Device.Shown(UI + "Body/UI_Game_Teach(Clone)/ShotTipBody"));
 
 		Drag(-100, 0);
 		Assert.Equal(4, MyGame.myGameState);
-		Player.SendMessage("OnFingerTap", new InputControllModel { FingerPos = new Vector2(480, 100) });
+		FingerGestures.Tap(new Vector2(480, 100));
 		Assert.True(MyGame.isGameRunning());
 		Assert.Equal("2", Device.Text(UI + "Rockets"));
 
-		teach.SendMessage("OnTriggerExit", car);
+		Touch.Trigger(teach.gameObject, car, "OnTriggerExit");
 		Assert.False(GameInfo.IsTeachLevelCurFuben);
 		Assert.Equal(XMLTools.ReadItemText("GameSceneStr/GameTeachFinishTips"), Device.Text(UI + "Body/UI_Game_Teach(Clone)/FinishMsgContent"));
+		Engine.RunFor(0.5f);
+		Drag(-100, 0);   // the lesson over, the car changes lane
+		Engine.RunFor(1);
+		Assert.True(Player.getCarRealRacePosX() < -2);
 		Assert.Empty(Engine.Exceptions);
 	}
 }

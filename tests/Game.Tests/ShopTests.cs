@@ -29,7 +29,8 @@ public class ShopTests
 	{
 		User["tili"] = tili;
 		User["tiliLeaveTime"] = 600;
-		Touch.Find("UnityGameDelegate").SendMessage("OnApplicationPause", false);
+		Engine.ApplicationPause(true);
+		Engine.ApplicationPause(false);
 		Device.Until(() => AppUserDataManager.curUserDataInfo().userModel.tili == tili, "the synced stamina");
 	}
 
@@ -38,6 +39,11 @@ public class ShopTests
 	{
 		Device.EnterMenu();
 		Until(Ui + "CarInfoPanel/SPELabel/label", "120+10");
+		Transform view = Touch.Find("DThreeController/Camera3dPovit/rotaYTarget").transform;
+		float y = view.eulerAngles.y;
+		Touch.Drag(new Vector2(100, 0));   // a drag turns the garage's view
+		Engine.Frame();
+		Assert.InRange((y - view.eulerAngles.y + 360f) % 360f, 15f, 25f);
 		Browse("changeCarLeftBtnOnClick", "Thunder");
 		Until(Ui + "CarInfoPanel/priceLabel/label", "3000");
 		Assert.Equal("150", Device.Text(Ui + "CarInfoPanel/SPELabel/label"));
