@@ -29,7 +29,8 @@ public static partial class Scenes
 		for (int i = 0; i < 30; i++)
 			map.displayAllItemPos.Add(new Vector3(i % 3 * 150 - 150, i * 190, 0));
 
-		// jobs 26-29: the PK hall (arena and my challenges) with its two tabs and its two challenge buttons
+		// jobs 26-29: the PK hall (arena and my challenges) with its two tabs, the "not finished" and "not collected"
+		// filters of my challenges and its two challenge buttons
 		GameObject hall = ui.CompititionPanel = Child(ui.gameObject, "CompititionPanel");
 		hall.AddComponent<UIPanel>();
 		hall.AddComponent<TweenPosition>();
@@ -43,6 +44,8 @@ public static partial class Scenes
 		Button(pk.NotificationButtonInterface.gameObject, "ArenaTab", pk.NotificationButtonInterface.gameObject, "OnTabButtonClick");
 		Button(pk.NotificationButtonInterface.gameObject, "MyChallengeTab", pk.NotificationButtonInterface.gameObject, "OnTabButtonClick");
 		pk.NotificationButtonInterface.NotificationTip = Child(hall, "TabTip");
+		Button(hall, "NotFinishButton", ui.gameObject, "loadMyNotFinishMatchListBtnOnClick");
+		Button(hall, "NotGetGoldButton", ui.gameObject, "loadMyNotGetGoldMatchListBtnOnClick");
 		pk.GoButtonForWorld = Button(hall, "WorldChallengeButton", hall, "OnChallengeButtonClick");
 		pk.GoButtonForWorld.AddComponent<StartGameType>().mType = StartGameChooseType.WorldPlayer;
 		pk.GoButtonForWechat = Button(hall, "WeChatChallengeButton", hall, "OnChallengeButtonClick");

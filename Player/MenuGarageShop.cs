@@ -21,6 +21,13 @@ public static partial class Scenes
 		ui.UpdateCarPanel = Child(ui.gameObject, "UpdateCarPanel").AddComponent<UpdateCarController>();
 		ui.UpdateCarPanel.UIController = ui.gameObject;
 
+		// job 19: the prop purchase's confirm panel, hidden until a prop is clicked, with its slider and the slider's thumb
+		ui.ShopBuyItemConfirmCtrl = Panel(ui.gameObject, "ShopBuyItemConfirmCtrl").AddComponent<MyMenuShopBuyItemConfirmController>();
+		UISlider slider = ui.ShopBuyItemConfirmCtrl.buySlider = Child(ui.ShopBuyItemConfirmCtrl.gameObject, "buySlider").AddComponent<UISlider>();
+		slider.gameObject.AddComponent<BoxCollider>();
+		slider.thumb = Child(slider.gameObject, "thumb").transform;
+		slider.thumb.gameObject.AddComponent<BoxCollider>();
+
 		// job 12: the reward dialog that shows what a draw won
 		RewardDialog reward = Panel(ui.gameObject, "RewardDialog").AddComponent<RewardDialog>();
 		reward.Animation_GiftContinueTime = 1f;

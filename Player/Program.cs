@@ -1,6 +1,6 @@
 // The start: stands in for the Unity player on the device. It registers the game's scenes, loads
 // scene 0 (or the scene named as its argument, as the editor would open it), runs frames, and between frames reads typed lines that stand for the touch screen:
-//   click <object path> [method] | type <object path> <text> | screen | wait <seconds> | quit
+//   click <object path> [method] | type <object path> <text> | screen | wait <seconds> | scene <name> | quit
 // and the host's own events: physics contacts, finger gestures, native messages, the app's pause:
 //   collide|enter|leave <object path> <other path> | drag <dx> <dy> | tap <x> <y>
 //   native <object> <method> [text] | pause true|false
@@ -42,6 +42,7 @@ public static class Program
 				case "click": Touch.Click(w[1], w.Length > 2 ? w[2] : null); break;
 				case "type": Touch.Type(w[1], w.Length > 2 ? w[2] : string.Empty); break;
 				case "screen": Console.Write(Touch.Screen()); break;
+				case "scene": Engine.LoadScene(w[1]); break;
 				case "wait": for (int n = (int)(float.Parse(w[1], CultureInfo.InvariantCulture) * 30); n > 0; n--) { Engine.Frame(); Thread.Sleep(33); } break;
 				case "collide": Touch.Collide(Touch.Visible(w[1]), Touch.Visible(w[2])); break;
 				case "enter": Touch.Trigger(Touch.Visible(w[1]), Touch.Visible(w[2])); break;
@@ -51,7 +52,7 @@ public static class Program
 				case "native": string[] m = w[2].Split(' ', 2); Touch.Native(w[1], m[0], m.Length > 1 ? m[1] : ""); break;
 				case "pause": Engine.ApplicationPause(bool.Parse(w[1])); break;
 				case "quit": return false;
-				default: Console.WriteLine("? click <path> [method] | type <path> <text> | screen | wait <seconds> | quit | collide|enter|leave <path> <other path> | drag <dx> <dy> | tap <x> <y> | native <object> <method> [text] | pause true|false"); break;
+				default: Console.WriteLine("? click <path> [method] | type <path> <text> | screen | wait <seconds> | scene <name> | quit | collide|enter|leave <path> <other path> | drag <dx> <dy> | tap <x> <y> | native <object> <method> [text] | pause true|false"); break;
 			}
 		}
 		catch (Exception e) when (e is InvalidOperationException || e is IndexOutOfRangeException || e is FormatException)

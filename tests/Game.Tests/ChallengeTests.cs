@@ -267,6 +267,22 @@ public class ChallengeTests
 	}
 
 	[Fact]
+	public void TheNotFinishedAndNotCollectedFiltersShowTheirMatches()
+	{
+		Device.EnterMenu();
+		AddMatch("0", "me", "1");
+		AddMatch("0", "me", "2", "Dan", "2", "1", "me");   // won, the prize not taken
+		MyChallenges();
+		Shows(Mine + "1/StateLabel", "both matches");
+		Touch.Click("UIController/CompititionPanel/NotFinishButton");
+		Device.Until(() => !Device.Shown(Mine + "1"), "the not-finished list");
+		Assert.Equal("In progress", Device.Text(Mine + "0/StateLabel"));
+		Touch.Click("UIController/CompititionPanel/NotGetGoldButton");
+		Device.Until(() => Device.Text(Mine + "0/StateLabel") == "Win", "the not-collected list");
+		Assert.False(Device.Shown(Mine + "1"));
+	}
+
+	[Fact]
 	public void MyResultsPayAWinMarkAnUnjoinedMatchReadAndRevengeALoss()
 	{
 		Device.EnterMenu();
@@ -277,6 +293,8 @@ public class ChallengeTests
 		MyChallenges();
 		Assert.Equal("Win", Device.Text(Mine + "0/StateLabel"));
 		Assert.Equal("+180", Device.Text(Mine + "0/Bonus"));
+		Assert.Equal(XMLTools.ReadItemText("MenuSceneStr/NoJoinUser_AutoFinishTitle"), Device.Text(Mine + "1/StateLabel"));   // not lost: the stake comes back
+		Assert.Equal("100", Device.Text(Mine + "1/Bonus"));
 		Assert.Equal("-100", Device.Text(Mine + "2/Bonus"));
 		Touch.Click(Mine + "0", "OnItemClick");
 		Shows(Center + "ViewChallengeResultsPanel/ResultsButtonModule/GetBonus", "the Get Bonus button");

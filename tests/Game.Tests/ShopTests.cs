@@ -175,6 +175,10 @@ public class ShopTests
 		Touch.Click(Ui + "ShopBuyItemConfirmCtrl", "buyBtnOnClick");
 		Until(Shield + "/buyItemNumLabel", "6");
 		Device.Until(() => Gold() == "5300", "the gold after the purchase");
+		Touch.Click(Shield, "itemOnClick");   // and once more
+		Touch.Click(Ui + "ShopBuyItemConfirmCtrl", "buyBtnOnClick");
+		Until(Shield + "/buyItemNumLabel", "7");
+		Device.Until(() => Gold() == "5200", "the gold after the second purchase");
 	}
 
 	[Fact]

@@ -16,7 +16,8 @@ public enum PKMatchSate
 	Wait,		// 等待对手
 	Continue,	// 自己还没有完成
 	Win,
-	Lose
+	Lose,
+	NoJoin		// 结束了, 没有人加入: 入场费用退回
 }
 
 // CompititionMatchItemModel.type : "0" "1" "2" "3"

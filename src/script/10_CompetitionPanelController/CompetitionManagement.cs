@@ -126,6 +126,22 @@ public class CompetitionManagement : MonoBehaviour
         myMenuPKMatchController.initCompititionList_MyChallenge(vlist.pkMatchList);
     }
 
+    //the "not finished" and "not collected" lists show as "my challenges" does
+    private void onLoadMyNotFinishPKMatchListFinishEvent(AppServiceGetMyNotFinishPKMatchListRespone resp)
+    {
+        System.Collections.ArrayList list = new System.Collections.ArrayList();
+        if (resp.create_list != null) list.AddRange(resp.create_list);
+        if (resp.join_list != null) list.AddRange(resp.join_list);
+        onLoadMyNotGetGoldPKMatchListFinishEvent(list);
+    }
+
+    private void onLoadMyNotGetGoldPKMatchListFinishEvent(System.Collections.ArrayList list)
+    {
+        MyReceiveFromServerModel model = new MyReceiveFromServerModel();
+        model.pkMatchList = list;
+        onLoadMyPKMatchListFinishEvent(model);
+    }
+
     private void OnChallengeButtonClick(GameObject vObject)
     {
         StartGameChooseType gType = vObject.GetComponent<StartGameType>().mType;

@@ -269,6 +269,10 @@ public class BaseItem : MonoBehaviour
 
 	public PKMatchSate CheckState(CompititionMatchItemModel vModel)
 	{
+		if(this.IsMatchFinishAndNoPlayerJoin(vModel))
+		{
+			return PKMatchSate.NoJoin;
+		}
 		if(this.IsMatchEnd(vModel))
 		{
 			return this.IsCurrentUserWin(vModel) ? PKMatchSate.Win : PKMatchSate.Lose;
@@ -294,13 +298,14 @@ public class BaseItem : MonoBehaviour
 		{
 		case PKMatchSate.Win:		tmpPath = "MenuSceneStr/PKMatchWinTit";	break;
 		case PKMatchSate.Lose:		tmpPath = "MenuSceneStr/PKMatchLoseTit";	break;
+		case PKMatchSate.NoJoin:	tmpPath = "MenuSceneStr/NoJoinUser_AutoFinishTitle";	break;
 		case PKMatchSate.Challenge:	tmpPath = "MenuSceneStr/Challenge";		break;
 		case PKMatchSate.Continue:	tmpPath = this.IsCreateUserEqualCurrentUser(vModel) ? "MenuSceneStr/CreateContinue" : "MenuSceneStr/JoinContinue";	break;
 		default:					tmpPath = "MenuSceneStr/Wait";				break;
 		}
 		this._baseFunction_SetLabelText(ref vLabel, XMLTools.ReadItemText(tmpPath));
 
-		bool isEnd = this.IsMatchEnd(vModel);
+		bool isEnd = tmpState == PKMatchSate.Win || tmpState == PKMatchSate.Lose;
 		if(vSprite.gameObject.activeSelf != isEnd)
 		{
 			vSprite.gameObject.SetActive(isEnd);
@@ -352,11 +357,15 @@ public class BaseItem : MonoBehaviour
 		return this.IsGem(vModel) ? "icon_diamond" : "shop_coin";
 	}
 
-	// 结束了：赢了显示 +奖池，输了显示 -入场费用；没有结束显示奖池
+	// 结束了：赢了显示 +奖池，输了显示 -入场费用，没有人加入显示退回的入场费用；没有结束显示奖池
 	public void SetBonusValue(ref UILabel vLabel, CompititionMatchItemModel vModel)
 	{
 		string tmpValue = this._baseFunction_GetTotalValue(vModel);
-		if(this.IsMatchEnd(vModel))
+		if(this.IsMatchFinishAndNoPlayerJoin(vModel))
+		{
+			tmpValue = this._baseFunction_GetBonusValue(vModel);
+		}
+		else if(this.IsMatchEnd(vModel))
 		{
 			tmpValue = this.IsCurrentUserWin(vModel) ? "+" + tmpValue : "-" + this._baseFunction_GetBonusValue(vModel);
 		}
