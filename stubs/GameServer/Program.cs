@@ -257,16 +257,35 @@ namespace GameServer
             return j;
         }
 
-        // RESULT：加上报的金币和经验，经验够了就升级（每级 levelJingyan 经验）
+        // RESULT：加上报的金币和经验，经验够了就升级（每级 levelJingyan 经验）；比赛里用掉的道具扣掉，新的数量放在 userResList 里
         JsonObject Result(JsonObject inf, int jingyan, params object[] more)
         {
+            var res = new JsonArray();
+            foreach (var used in inf["usedPropList"] as JsonArray ?? new JsonArray())
+            {
+                var p = Find(A(P, "props"), "pk", S(used, "pk"));
+                if (p == null) continue;
+                p["num"] = Math.Max(0, I(p, "num") - I(used, "num"));
+                res.Add(O("type", "prop", "propInfo", p));
+            }
             int gold = I(inf, "gold"), lv = I(U, "level"), per = I(State, "levelJingyan");
             Add(U, "gold", gold);
             Add(U, "jingyan", jingyan);
             while (per > 0 && I(U, "jingyan") >= I(U, "level") * per) Add(U, "level", 1);
             if (per > 0) { U["curLevelJingyan"] = (I(U, "level") - 1) * per; U["nextLevelJingyan"] = I(U, "level") * per; }
             return Ok(O(new object[] { "action", "", "msg", "", "gold", gold, "gem", 0, "jingyan", jingyan, "changeLevel", I(U, "level") - lv,
-                "fenshu", I(inf, "fenshu"), "isFinishTask", "N", "goodList", new JsonArray(), "userInfo", U, "userResList", new JsonArray() }.Concat(more).ToArray()));
+                "fenshu", I(inf, "fenshu"), "isFinishTask", "N", "goodList", new JsonArray(), "userInfo", U, "userResList", res }.Concat(more).ToArray()));
+        }
+
+        // 体力低于上限时每 tiliGrowTime 秒长 1 点；tiliLeaveTime 是离下一点的秒数 (客户端 TopUserInfoPanelController.updateTili 按它倒计时)
+        void Tili()
+        {
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds(), grow = Math.Max(1, I(U, "tiliGrowTime"));
+            long since = P["tiliTime"] == null ? now : (long)P["tiliTime"], n = (now - since) / grow;
+            U["tili"] = (int)Math.Min(Math.Max(I(U, "tili"), I(U, "maxTili")), I(U, "tili") + n);
+            bool full = I(U, "tili") >= I(U, "maxTili");
+            P["tiliTime"] = full ? null : since + n * grow;
+            U["tiliLeaveTime"] = full ? 0 : (int)(grow - (now - since - n * grow));
         }
 
         JsonObject Fill(NameValueCollection q, string prefix, string idKey, string table)
@@ -321,6 +340,7 @@ namespace GameServer
             bool Mine(JsonNode m) => S(m["createInfo"], "userId") == Me || S(m["joinInfo"], "userId") == Me;
 
             if (api is not ("user/checkUser" or "user/userRegister" or "user/userLogin")) CheckToken(R("user_token"));
+            Tili();
 
             switch (api)
             {
@@ -635,6 +655,7 @@ namespace GameServer
                     // 拒绝时也带 fubenDetail (客户端先打印它再看 action)
                     if (tili > I(U, "tili")) throw new Stop(Ok(O("action", "no_tili", "msg", "体力不足", "userInfo", U, "fubenDetail", new JsonObject())));
                     Add(U, "tili", -tili);
+                    Tili();
                     U["curFubenPk"] = pk;
                     var d = State["fubenDetails"][pk] ?? State["fubenDetails"].AsObject().First().Value;
                     return Ok(O("action", "", "msg", "", "userInfo", U, "fubenDetail", O("fubenPk", pk, "playSkey", "sk" + NewId(),

@@ -207,9 +207,11 @@ public class ChallengeTests
 	[Fact]
 	public void AWorldChallengeTakesTheChosenBetAndStartsTheRace()
 	{
-		Device.EnterMenu();
+		Device.Server.State["difficulty"]["weChatCompititionModule"] = "N";   // the server keeps WeChat matches off
+		try { Device.EnterMenu(); }
+		finally { Device.Server.State["difficulty"]["weChatCompititionModule"] = "Y"; }
 		Hall();
-		Assert.False(Device.Shown("UIController/CompititionPanel/WeChatChallengeButton"));   // the server keeps WeChat matches off
+		Assert.False(Device.Shown("UIController/CompititionPanel/WeChatChallengeButton"));
 		Touch.Click("UIController/CompititionPanel/WorldChallengeButton");
 		Device.Until(() => Device.Text(Center + "CreateChallengeMatchPanel/betModule/Grid/1BetItem/Text") == "银牌场", "the bet tiers");
 		Touch.Click(Center + "CreateChallengeMatchPanel/betModule/Grid/1BetItem");
@@ -229,9 +231,7 @@ public class ChallengeTests
 	[Fact]
 	public void AWeChatChallengeIsSharedAndItsLinkSentBeforeTheRace()
 	{
-		Device.Server.State["difficulty"]["weChatCompititionModule"] = "Y";
-		try { Device.EnterMenu(); }
-		finally { Device.Server.State["difficulty"]["weChatCompititionModule"] = "N"; }
+		Device.EnterMenu();
 		Hall();
 		Touch.Click("UIController/CompititionPanel/WeChatChallengeButton");
 		Shows(Center + "CreateChallengeMatchPanel/betModule/Grid/0BetItem", "the bet tiers");

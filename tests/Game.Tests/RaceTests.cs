@@ -206,9 +206,14 @@ public class RaceTests
 	public void ARallyRaceSendsItsScoreAndShowsTheRankUp()
 	{
 		Start(GameInfo.GameModeType.Race);
+		Device.Until(() => Device.Shown(UI + "UserItems"), "the start items");
+		Touch.Click(UI + "UserItems/LeftItem");
+		Touch.Click(UI + "UserItems/RightItem");   // a shield and a start boost: used up by the race
 		Hit(Paved("MyItems", GameInfo.GoodsType.MyGold));
 		Assert.True(Engine.RunUntil(() => Device.Shown(Continue), 30 * 30), "the oil runs out");
 		Device.Until(() => Device.Shown(Result), "the result panel after the offer times out");
+		Assert.Equal(new[] { 2, 0, 1 }, Device.Server.State["player"]["props"].AsArray().Select(p => (int)p["num"]));
+		Assert.Equal((2, 0), (Prop("itemShiled").num, Prop("itemStartboots").num));
 		JsonArray ranks = Device.Server.State["rallyRanks"]["1"].AsArray();
 		Assert.Equal(10, (int)ranks.Single(x => (string)x["userId"] == AppUserDataManager.curUserId)["fenshu"]);
 		string rank = (1 + ranks.Count(x => (int)x["fenshu"] > 10)).ToString();
@@ -233,19 +238,14 @@ public class RaceTests
 	[Fact]
 	public void TheRallyResultIsSharedToWeChat()
 	{
-		Device.Server.State["difficulty"]["weChatCompititionModule"] = "Y";
-		try
-		{
-			Start(GameInfo.GameModeType.Race);
-			Device.Until(() => Device.Shown(Result), "the result panel");
-			GameDelegateNative.lastImage = null;
-			Touch.Click(Result + "/ShareButton");
-			Engine.RunFor(0.5f);
-			Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, GameDelegateNative.lastImage.Take(4));
-			Assert.True(GameDelegateNative.lastImageIsShare);
-			Assert.False(Device.Shown(Result + "/UI_Game_Share(Clone)"));
-		}
-		finally { Device.Server.State["difficulty"]["weChatCompititionModule"] = "N"; }
+		Start(GameInfo.GameModeType.Race);
+		Device.Until(() => Device.Shown(Result), "the result panel");
+		GameDelegateNative.lastImage = null;
+		Touch.Click(Result + "/ShareButton");
+		Engine.RunFor(0.5f);
+		Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, GameDelegateNative.lastImage.Take(4));
+		Assert.True(GameDelegateNative.lastImageIsShare);
+		Assert.False(Device.Shown(Result + "/UI_Game_Share(Clone)"));
 	}
 
 	[Fact]

@@ -28,10 +28,9 @@ public class ShopTests
 	static void Stamina(int tili)
 	{
 		User["tili"] = tili;
-		User["tiliLeaveTime"] = 600;
 		Engine.ApplicationPause(true);
 		Engine.ApplicationPause(false);
-		Device.Until(() => AppUserDataManager.curUserDataInfo().userModel.tili == tili, "the synced stamina");
+		Device.Until(() => Device.Text(Ui + "TopUserInfoPanel/userTili/label").StartsWith(tili + "  9:5"), "the synced stamina and the time to its next point");
 	}
 
 	[Fact]

@@ -34,7 +34,6 @@ public class WarehouseTests
 	public void CarPartsBuildANewCarIntoTheGarage()
 	{
 		Device.EnterMenu();
-		RelaunchWithParts(5);
 		OpenWarehouseRow("Progress:5/5");
 		Assert.Equal("5/5", Device.Text(Ware + "/CombinationDialog/Number"));
 		Touch.Click(Ware + "/CombinationDialog", "OnCombinationDialog");
@@ -48,6 +47,7 @@ public class WarehouseTests
 	public void TooFewCarPartsOnlyShowTheCarAndTheServerRefusesTheBuild()
 	{
 		Device.EnterMenu();
+		RelaunchWithParts(3);
 		OpenWarehouseRow("Progress:3/5");
 		Assert.True(Device.Shown(Ware + "/ViewDialog"));
 		Assert.False(Device.Shown(Ware + "/CombinationDialog"));
@@ -98,6 +98,7 @@ public class WarehouseTests
 
 		Device.Until(() => Device.Text(MyCp + "0/State").Contains("Idle"), "Lily idle in the list");
 		Touch.Click(MyCp + "0");
+		Assert.Equal("[42FF00]5%[-]", Device.Text(Cp + "/CopilotUseDialog/Score"));   // her score bonus with Mini
 		Touch.Click(Cp + "/CopilotUseDialog", "OnFireCopilotButtonClick");
 		Assert.Equal("Do you want to dismiss this copilot?", Device.Text(Alert + "/mContent"));
 		Touch.Click(Alert, "leftBtnOnClick");
