@@ -44,12 +44,14 @@ public static class Touch
 	}
 
 	// A contact of two objects, as physics reports it to the object whose handler takes it: a collision with the
-	// other (touching at the other's position, the normal pointing back to the object), or the other's collider
-	// entering (OnTriggerEnter) or leaving (OnTriggerExit) its trigger.
+	// other (touching at the other's position; the normal of the touching box faces, back towards the object
+	// along the axis on which they are farther apart), or the other's collider entering (OnTriggerEnter) or
+	// leaving (OnTriggerExit) its trigger.
 	public static void Collide(GameObject o, GameObject other)
 	{
-		Vector3 at = other.transform.position;
-		o.SendMessage("OnCollisionEnter", new Collision(other, new ContactPoint(at, (o.transform.position - at).normalized)), SendMessageOptions.DontRequireReceiver);
+		Vector3 at = other.transform.position, d = o.transform.position - at;
+		Vector3 normal = Mathf.Abs(d.x) > Mathf.Abs(d.z) ? new Vector3(Mathf.Sign(d.x), 0, 0) : new Vector3(0, 0, Mathf.Sign(d.z));
+		o.SendMessage("OnCollisionEnter", new Collision(other, new ContactPoint(at, normal)), SendMessageOptions.DontRequireReceiver);
 	}
 
 	public static void Trigger(GameObject o, GameObject other, string message = "OnTriggerEnter")

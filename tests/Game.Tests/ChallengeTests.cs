@@ -26,14 +26,43 @@ public class ChallengeTests
 
 	static void Shows(string path, string what) { Device.Until(() => Device.Shown(path), what); }
 
-	// Go on the first mission of the map, from its pre-race panel.
-	static void GoOnTheFirstMission()
+	// Go on a mission of the map, from its pre-race panel. A later one once the player has passed the one before
+	// (on another device: the Menu learns it when the app comes back to the front).
+	public static void GoOnMission(int mission = 1)
 	{
+		if (mission > 1)
+		{
+			ServerUser["topFubenPk"] = "f_" + (mission - 1);
+			Engine.ApplicationPause(true);
+			Engine.ApplicationPause(false);
+			Device.Until(() => AppUserDataManager.curUserDataInfo().userModel.topFubenPk == "f_" + (mission - 1), "the synced progress");
+		}
+		string row = Map + "spwanItem_" + (mission - 1);
 		Touch.Click("UIController", "bsBtnOnClick");
-		Shows(Map + "spwanItem_0/title", "the mission map");
-		Touch.Click(Map + "spwanItem_0", "onItemClick");
+		Shows(row + "/title", "the mission map");
+		Touch.Click(row, "onItemClick");
 		Shows("UIController/MissionBeginRaceCtrl/itemListGrid/spwanItem_0", "the pre-race panel");
 		Touch.Click("UIController/MissionBeginRaceCtrl", "goRallyBtnOnClick");
+	}
+
+	// Go on the first rally group, from its ranking and pre-race panels.
+	public static void GoOnTheFirstRally()
+	{
+		Touch.Click("UIController", "llBtnOnClick");
+		Shows("UIController/RallyGroupCtrl/MainGrid/spwanItem_0/name", "the rally groups");
+		Touch.Click("UIController/RallyGroupCtrl/MainGrid/spwanItem_0", "itemOnClick");
+		Shows("UIController/RallyRecordCtrl/commentContent", "the group's note");
+		Touch.Click("UIController/RallyRecordCtrl", "goRallyBtnOnClick");
+		Shows("UIController/RallyBeginRaceCtrl/carInfoCtrl/carName", "the pre-race panel");
+		Touch.Click("UIController/RallyBeginRaceCtrl", "goRallyBtnOnClick");
+	}
+
+	// Join the open challenge of the PK hall that this rival created.
+	public static void JoinTheChallengeOf(string creator)
+	{
+		Touch.Click(ArenaRow(creator), "OnItemClick");
+		Shows(Center + "AcceptChallengePanel", "the accept panel");
+		Touch.Click(Center + "AcceptChallengePanel", "OnStartButtonClick");
 	}
 
 	// A match in the server's state; "me" stands for the player of this device, any other name for a rival.
@@ -101,7 +130,7 @@ public class ChallengeTests
 		try
 		{
 			Device.EnterMenu();
-			GoOnTheFirstMission();
+			GoOnMission();
 			Device.Until(() => Device.Text(Alert + "/mTitle") == XMLTools.ReadItemText("MenuSceneStr/FubenUserLevelNotMatchTitTips"), "the level refusal");
 			Assert.Equal(string.Format(XMLTools.ReadItemText("MenuSceneStr/FubenUserLevelNotMatchTips"), 7, "关卡1"), Device.Text(Alert + "/mContent"));
 			Assert.Equal(10, (int)ServerUser["tili"]);   // fubenDetail not asked: it takes the stamina
@@ -114,7 +143,7 @@ public class ChallengeTests
 	{
 		Device.EnterMenu();
 		ServerUser["tili"] = 0;   // spent on another device
-		GoOnTheFirstMission();
+		GoOnMission();
 		Device.Until(() => Device.Text(Alert + "/mTitle") == XMLTools.ReadItemText("MenuSceneStr/AlertMsgNoTiliTit"), "the no-stamina alert");
 		Touch.Click(Alert, "leftBtnOnClick");
 		Shows("UIController/ShopPanelCrtl", "the stamina shop");

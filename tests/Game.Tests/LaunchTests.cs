@@ -14,13 +14,18 @@ public class LaunchTests
 	public void ReturningUserIsLoggedInWithoutThePanel()
 	{
 		Device.StartAsNamedGuest();
-		Device.Relaunch();
-		Device.Until(StartReady, "the start button after auto-login");
+		Device.Server.State["difficulty"]["coinSingleScore"] = "20";   // the server's tuning, read at each start
+		try
+		{
+			Device.Relaunch();
+			Device.Until(StartReady, "the start button after auto-login");
+		}
+		finally { Device.Server.State["difficulty"]["coinSingleScore"] = "10"; }
 		Assert.False(Device.Shown("LaunchUI/LoginPanel"));
 		Assert.Equal("Racer", AppUserDataManager.curUserDataInfo().userModel.name);
 		Assert.Equal(1, AppUserDataManager.curUserCarList().getListNum());
 		Assert.Equal(4, AppShopDataManager.getCarList().getListNum());
-		Assert.Equal(10, GameInfo.coinSingleScore);
+		Assert.Equal(20, GameInfo.coinSingleScore);
 	}
 
 	[Fact]

@@ -1,7 +1,5 @@
-// The rules the server jobs rest on: MyModel's JSON filling and MyControllerAction's success, fail and
-// transport-failure paths.
-using System.Collections;
-using UnityEngine;
+// The rules the server jobs rest on: MyModel's JSON filling and MyControllerAction's transport-failure path
+// (its fail path with the server's message: LaunchTests.LoginRefusesAnEmptyFieldAndAWrongPassword).
 using Xunit;
 
 public class NetworkTests
@@ -22,22 +20,6 @@ public class NetworkTests
 		CarModel back = MyModel.modelWithJsonString<CarModel>(car.toJsonString());
 		Assert.Equal(150, back.property.maxSpeed);
 		Assert.Null(MyModel.modelWithJsonString<CarModel>(""));
-	}
-
-	[Fact]
-	public void AServerRefusalReachesTheFailCallbackWithItsMessage()
-	{
-		Device.StartAsNamedGuest();
-		MyControllerAction failed = null, succeeded = null;
-		new AppActions.UserLoginRequest(Object.FindObjectOfType(typeof(MyLaunch)) as MyLaunch)
-		{
-			request = new AppServiceLoginUserRequest { login_name = "nobody", login_pwd = AppService.md5("x") },
-			successCallBackFunc = a => succeeded = a,
-			failCallBackFunc = a => failed = a
-		}.run();
-		Device.Until(() => failed != null || succeeded != null, "the login reply");
-		Assert.Null(succeeded);
-		Assert.Equal("用户名或密码错误", ((AppServiceLoginUserRespone)failed.resultObj)._msg);
 	}
 
 	[Fact]

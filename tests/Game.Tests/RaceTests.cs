@@ -1,5 +1,5 @@
 // Game scene jobs (shared/jobs.md §D), run as the Player joins them, against the game server stand-in:
-// each race starts where the Menu has fetched the race's detail, set the mode and loads "Game" through Loading.
+// each race is entered from the Menu as ChallengeTests enters it (mission map, rally, PK hall).
 using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
@@ -12,34 +12,20 @@ public class RaceTests
 
 	static MyPlayer Player => MyGame.m_Game.mPlayer;
 
-	// The Menu's part: the race's detail from the server, the mode, then Loading -> Game (a PK: the Menu joins
-	// the rival's match, which fetches the detail and loads the race).
-	static void Enter(GameInfo.GameModeType mode, string fuben = "f_2")
+	// The Menu's part: a mission (the second one, past the tutorial, unless named), the first rally group or the
+	// rival's open PK challenge, then Loading -> Game.
+	static void Enter(GameInfo.GameModeType mode, int mission = 2)
 	{
 		Device.EnterMenu();
-		MainController menu = (MainController)Object.FindObjectOfType(typeof(MainController));
-		object reply = null;
-		MyControllerAction.SuccessCallBack done = a => reply = a.resultObj;
-		if (mode == GameInfo.GameModeType.Fuben)
-			new AppActions.LoadFubenDetail(menu) { request = new AppServiceGetFubenDetailRequest { fubenPk = fuben }, successCallBackFunc = done }.run();
-		else if (mode == GameInfo.GameModeType.Race)
-			new AppActions.GetEnterRally(menu) { request = new AppServiceGetEnterRallyRequest { groupId = "1" }, successCallBackFunc = done }.run();
-		else
-			menu.joinPKMatchAction(301);
-		if (mode != GameInfo.GameModeType.Compitition)
-		{
-			Device.Until(() => reply != null, "the race's detail");
-			if (reply is AppServiceGetFubenDetailRespone f) { AppGameDataManager.setFubenDetail(f.fubenDetail); GameInfo.curFubenLevel = int.Parse(fuben.Substring(2)); }
-			if (reply is AppServiceGetEnterRallyRespone r) AppGameDataManager.setRallyDetail(r.info);
-			GameInfo.curGameModeType = mode;
-			LoadingManager.loadScene("Game");
-		}
+		if (mode == GameInfo.GameModeType.Fuben) ChallengeTests.GoOnMission(mission);
+		else if (mode == GameInfo.GameModeType.Race) ChallengeTests.GoOnTheFirstRally();
+		else ChallengeTests.JoinTheChallengeOf("Rival");
 		Device.Until(() => Engine.CurrentSceneName == "Game", "the Game scene");
 	}
 
-	static void Start(GameInfo.GameModeType mode, string fuben = "f_2")
+	static void Start(GameInfo.GameModeType mode, int mission = 2)
 	{
-		Enter(mode, fuben);
+		Enter(mode, mission);
 		Assert.True(Engine.RunUntil(MyGame.isGameRunning, 300), "the count-down ends");
 		Player.SendMessage("OpenInputCheck");   // the start animation's event, as the engine sends it
 	}
@@ -92,7 +78,7 @@ public class RaceTests
 		Assert.Equal("10", Device.Text(UI + "Score"));
 		Assert.Equal("1", Device.Text(UI + "Gold"));
 		float hp = Player.mHealth.Health;
-		Hit(Paved("AICar"));
+		Hit(Engine.AllObjects().First(o => o.activeInHierarchy && o.tag == "AICar" && o.transform.position.z > Player.transform.position.z + 10));   // head-on
 		Assert.True(Player.mHealth.Health < hp);
 		Assert.Empty(Engine.Exceptions);
 	}
@@ -119,13 +105,13 @@ public class RaceTests
 	[Fact]
 	public void ACareerRaceWonAtTheEndPointSendsTheWinAndUnlocksTheNextMission()
 	{
-		Start(GameInfo.GameModeType.Fuben, "f_1");
+		Start(GameInfo.GameModeType.Fuben, 1);
 		MyGame.m_Game.mScene.SendMessage("PassFuBenEndPoint");   // the end point's trigger, as the engine calls it
 		Assert.True(MyGame.isWinGame());
 		Device.Until(() => Device.Shown(Result), "the result panel");
 		Assert.Equal("f_1", (string)Device.Server.State["player"]["userInfo"]["topFubenPk"]);
 		Touch.Click(Result + "/BackButton");
-		Device.Until(() => Engine.CurrentSceneName == "Menu" && !string.IsNullOrEmpty(Device.Text("UIController/TeachTips0/msg")), "the idle Menu");
+		Device.Until(() => Engine.CurrentSceneName == "Menu" && !string.IsNullOrEmpty(Device.Text("UIController/TeachTips1/msg")), "the idle Menu with its next teaching tip");
 		GameObject menu = ((UIController)Object.FindObjectOfType(typeof(UIController))).gameObject;   // Touch.Find("UIController") may answer a placeholder child of that name
 		menu.SendMessage("bsBtnOnClick", menu);
 		Device.Until(() => Device.Shown(Map + "spwanItem_1/title"), "the mission map");
@@ -251,7 +237,7 @@ public class RaceTests
 	[Fact]
 	public void TheFirstMissionTeachesShootingAndAcceptsOnlyTheAskedGesture()
 	{
-		Start(GameInfo.GameModeType.Fuben, "f_1");
+		Start(GameInfo.GameModeType.Fuben, 1);
 		Assert.True(Engine.RunUntil(() => Engine.AllObjects().Any(o => o.activeInHierarchy && o.name == "Trigger"), 300));
 		FubenTeachTrigger teach = Paved("Untagged", GameInfo.GoodsType.TeachCheck_Shoot).GetComponentInChildren<FubenTeachTrigger>();
 		GameObject car = Touch.Find("MyPlayer/car_collision");

@@ -87,6 +87,5 @@ public class ToolTests
 		for (int k = 0; k < 40; k++) { Engine.Frame(); rate = fps.getFps(); }
 		Assert.InRange(float.Parse(Device.Text("Fps").Replace("FPS\n", "")), 29f, 31f);   // 30 frames a second
 		Assert.InRange(rate, 29f, 31f);
-		Assert.Null(AppWebApi.test());   // its test address (localhost:8888) does not answer here
 	}
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 public class MyItemProperty : MonoBehaviour {
 
 
-	public enum MyItemsStatus { Visible, Invisible }
+	public enum MyItemsStatus { Invisible }
 	public GameInfo.MyItemType type;
 	public int status;
 	public int price;

@@ -7,7 +7,7 @@ using UnityEngine;
 //本地文件: 用户数据 (persistentDataPath/UserData 下的文本文件) 和 Resources 里的文本
 public class MyFileManager
 {
-	public const string userDataDir = "UserData";
+	private const string userDataDir = "UserData";
 
 	protected static string userDataPath(string filename)
 	{
