@@ -28,6 +28,7 @@ public static class Touch
 		return found.Length > 0 ? found[0] : null;
 	}
 
+	// The active object at the path; an error that the Player prints when there is none.
 	public static GameObject Visible(string path)
 	{
 		GameObject o = Find(path);
