@@ -26,6 +26,13 @@ public static partial class Scenes
 		parts.MyWarehouseDialog_Combination = Panel(wareGo, "CombinationDialog").AddComponent<MyWarehouseDialog>();
 		parts.MyWarehouseDialog_Combination.SendMessageObject = wareGo;
 		parts.MyWarehouseDialog_Combination.SendMessageFunction = "OnMyWareHouseDialogCombinationClick";
+		// the Props tab: its list shows in the panel and goes with it; its controller (UIController.MyMenuMyPropPanelCtrl too)
+		// stays on the UIController, where the list still loads while the buy dialog hides the panel
+		MyMenuMyPropPanelController props = Child(ui.gameObject, "MyMenuMyPropPanelCtrl").AddComponent<MyMenuMyPropPanelController>();
+		props.gameObject.AddComponent<MyPanelController>();
+		props.MainPanel = Child(warePanel.gameObject, "PropPanel");
+		props.MainPanel.AddComponent<UIPanel>().gameObject.AddComponent<UIDraggablePanel>();
+		props.MainGrid = Child(props.MainPanel, "MainGrid");
 
 		// jobs 21, 22: my copilots and the copilot shop. The services run on the always-active root.
 		MessageCenter_MyCopilotAndBuyCopilot copilots = Root<MessageCenter_MyCopilotAndBuyCopilot>("MessageCenter_MyCopilotAndBuyCopilot");

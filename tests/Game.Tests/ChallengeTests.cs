@@ -285,6 +285,7 @@ public class ChallengeTests
 		Assert.Equal("Cat", Device.Text(Mine + "1/Name"));
 		Touch.Click(Mine + "1", "OnItemClick");
 		Device.Until(() => Device.Text(Center + "WaitDialog/NoteLabelTitle") == XMLTools.ReadItemText("MenuSceneStr/WaitUserMatchTitle"), "the waiting dialog");
+		Assert.StartsWith("Waiting for your rival to finish the match. Time left: ", Device.Text(Center + "WaitDialog/NoteLabel"));
 		Touch.Click(Center + "WaitDialog", "OnButtonClick");
 		Touch.Click(Mine + "0", "OnItemClick");
 		Shows(Center + "ContinueDialog/ContinueMatchButtonMessage", "the not-finished dialog");
@@ -300,32 +301,33 @@ public class ChallengeTests
 	{
 		Device.EnterMenu();
 		AddMatch("0", "me", "1");
-		AddMatch("0", "me", "2", "Dan", "2", "1", "me");   // won, the prize not taken
 		MyChallenges();
-		Shows(Mine + "1/StateLabel", "both matches");
+		Touch.Click("UIController/CompititionPanel/NotGetGoldButton");
+		Device.Until(() => !Device.Shown(Mine + "0") && Device.Text("UIController/CompititionPanel/NoThingLable") == "You have no challenges yet.", "the empty not-collected list");
+		AddMatch("0", "me", "2", "Dan", "2", "1", "me");   // won, the prize not taken
 		Touch.Click("UIController/CompititionPanel/NotFinishButton");
-		Device.Until(() => !Device.Shown(Mine + "1"), "the not-finished list");
-		Assert.Equal("In progress", Device.Text(Mine + "0/StateLabel"));
+		Device.Until(() => Device.Text(Mine + "0/StateLabel") == "In progress", "the not-finished list");
+		Assert.False(Device.Shown(Mine + "1"));
 		Touch.Click("UIController/CompititionPanel/NotGetGoldButton");
 		Device.Until(() => Device.Text(Mine + "0/StateLabel") == "Win", "the not-collected list");
 		Assert.False(Device.Shown(Mine + "1"));
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
 	public void MyResultsPayAWinMarkAnUnjoinedMatchReadAndRevengeALoss()
 	{
+		Device.ServerDown(() => { });   // a fresh server: its first player has a match that ended with nobody joining
 		Device.EnterMenu();
 		JsonObject won = AddMatch("0", "me", "2", "Dan", "2", "1", "me");
-		AddMatch("0", "me", "2", null, null, "1");
 		AddMatch("0", "Eve", "2", "me", "2", "1", "Eve");
-		ServerUser["hasNewPkMatch"] = "Y";
 		MyChallenges();
-		Assert.Equal("Win", Device.Text(Mine + "0/StateLabel"));
-		Assert.Equal("+180", Device.Text(Mine + "0/Bonus"));
-		Assert.Equal(XMLTools.ReadItemText("MenuSceneStr/NoJoinUser_AutoFinishTitle"), Device.Text(Mine + "1/StateLabel"));   // not lost: the stake comes back
-		Assert.Equal("100", Device.Text(Mine + "1/Bonus"));
+		Assert.Equal(XMLTools.ReadItemText("MenuSceneStr/NoJoinUser_AutoFinishTitle"), Device.Text(Mine + "0/StateLabel"));   // not lost: the stake comes back
+		Assert.Equal("100", Device.Text(Mine + "0/Bonus"));
+		Assert.Equal("Win", Device.Text(Mine + "1/StateLabel"));
+		Assert.Equal("+180", Device.Text(Mine + "1/Bonus"));
 		Assert.Equal("-100", Device.Text(Mine + "2/Bonus"));
-		Touch.Click(Mine + "0", "OnItemClick");
+		Touch.Click(Mine + "1", "OnItemClick");
 		Shows(Center + "ViewChallengeResultsPanel/ResultsButtonModule/GetBonus", "the Get Bonus button");
 		Assert.Equal("Dan", Device.Text(Center + "ViewChallengeResultsPanel/CarPkModule_Result/JoinUserName"));
 		Touch.Click(Center + "ViewChallengeResultsPanel/ResultsButtonModule", "OnGetBonusButtonClick");
@@ -333,7 +335,7 @@ public class ChallengeTests
 		Assert.Equal(5600 + 180, (int)ServerUser["gold"]);
 		Device.Until(() => Device.Text("UIController/TopUserInfoPanel/userGold/label") == "5780", "the gold counter");
 
-		Touch.Click(Mine + "1", "OnItemClick");
+		Touch.Click(Mine + "0", "OnItemClick");
 		Device.Until(() => Device.Text(Center + "AutoFinishDialog/NoteLabelTitle") == XMLTools.ReadItemText("MenuSceneStr/NoJoinUser_AutoFinishTitle"), "the no-one-joined dialog");
 		Assert.False(Device.Shown(Center + "AutoFinishDialog/GetBonusObject"));
 		Touch.Click(Center + "AutoFinishDialog", "OnEnterButtonClick");
@@ -364,6 +366,7 @@ public class ChallengeTests
 		GameInfo.curCompititionPlayResultModel = MyModel.modelWithJsonString<CompititionMatchItemModel>(mine.ToJsonString());
 		AutoFade.LoadLevel(1, 0.5f, 1, Color.black);
 		Device.Until(() => Device.Text(Center + "WaitDialog/NoteLabelTitle") == XMLTools.ReadItemText("MenuSceneStr/WaitChallengeTitle"), "the waiting-for-challengers dialog");
+		Assert.StartsWith("Waiting for someone to take the challenge. Time left: ", Device.Text(Center + "WaitDialog/NoteLabel"));
 		Assert.Null(GameInfo.curCompititionPlayResultModel);
 	}
 }

@@ -161,7 +161,7 @@ public class ShopTests
 	[Fact]
 	public void RacePropsAreBoughtFromTheWarehouseInTheNumberSlid()
 	{
-		const string Shield = Ui + "MyMenuMyPropPanelCtrl/MainGrid/spwanItem_0";
+		const string Shield = "WareHouseMessageCenter/WarehousePanel/PropPanel/MainGrid/spwanItem_0";
 		Device.EnterMenu();
 		Touch.Click("WareHouseMessageCenter", "OnPanelStartPoint");
 		Device.Until(() => Device.Shown("WareHouseMessageCenter/WarehousePanel/PropTab"), "the warehouse");
@@ -178,6 +178,8 @@ public class ShopTests
 		Touch.Click(Ui + "ShopBuyItemConfirmCtrl", "buyBtnOnClick");
 		Until(Shield + "/buyItemNumLabel", "7");
 		Device.Until(() => Gold() == "5200", "the gold after the second purchase");
+		Touch.Click("WareHouseMessageCenter", "OnBackButtonClick");
+		Assert.False(Device.Shown(Shield));   // the list goes with the warehouse
 	}
 
 	[Fact]

@@ -39,6 +39,7 @@ public class WarehouseTests
 		Touch.Click(Ware + "/CombinationDialog", "OnCombinationDialog");
 		Device.Until(() => Device.Text("UIController/CarInfoPanel/carName/label") == "Falcon", "the new car in the garage");
 		Device.Until(() => Device.Text("UIController/TopUserInfoPanel/userGold/label") == "5100", "the build cost paid");
+		Device.Until(() => !Device.Shown(Part), "the used-up parts row gone from the reloaded list");
 		Assert.Contains(Player["cars"].AsArray(), c => (string)c["pk"] == "car_03");
 		Assert.Empty(Engine.Exceptions);
 	}

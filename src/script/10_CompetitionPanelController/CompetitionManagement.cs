@@ -121,6 +121,7 @@ public class CompetitionManagement : MonoBehaviour
         {
             LoadXMLDataWhenListCountIsZero(ref this.NoThingLable, this.XMLPath_MyPKMatch, false);
             this._Controller.hideCheckingUI();
+            vlist.pkMatchList = null;
         }
 
         myMenuPKMatchController.initCompititionList_MyChallenge(vlist.pkMatchList);

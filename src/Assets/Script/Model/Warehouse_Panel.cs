@@ -52,6 +52,7 @@ public class WarehousePanel : BaseManagementPanel
 		if (vTaskLite.ListCount == 0)
 		{
             LoadXMLDataWhenListCountIsZero(ref NoThingLable, XMLPath_MyWareHouse, false);
+			MyWarehouseListController.removeItems();
 			
 			_Controller.hideCheckingUI();
 			return;
@@ -62,6 +63,7 @@ public class WarehousePanel : BaseManagementPanel
 		if (vTaskLite.ListCount == 0)
 		{
             LoadXMLDataWhenListCountIsZero(ref NoThingLable, XMLPath_MyWareHouse, false);
+			MyWarehouseListController.removeItems();
 			
 			_Controller.hideCheckingUI();
 			return;

@@ -286,6 +286,7 @@ public class MyWarehouseListController : MonoBehaviour
 			(displayItemsList [i] as GameObject).SetActive (false);
 		}
 		displayItemsList = null;
+		itemsCount = 0;
 	}
 	
 	private void setItemsClick (bool active)
