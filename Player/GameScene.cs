@@ -75,6 +75,21 @@ public static partial class Scenes
 		Button(ui.Panel_Pause_Setting, "CancelButton", ui.Panel_Pause_Setting, "settingCancelBtnAction");
 		ui.Panel_Resumeing = Panel(go, "ResumingPanel");
 
+		// the tutorial's tips (UI/UI_Game_Teach): each text and arrow sits in the body that shows, hides and scales it
+		Transform teachUI = ((GameObject)Resources.Load("UI/UI_Game_Teach")).transform;
+		MyGameTeachController teach = teachUI.GetComponent<MyGameTeachController>();
+		teach.msgBody = teachUI.Find("msgBody").gameObject;
+		teach.msgContent = teachUI.Find("msgBody/msgContent").GetComponent<UILabel>();
+		teach.FinishMsg = teachUI.Find("FinishMsg").gameObject;
+		teach.FinishMsg.GetComponent<TweenScale>().eventReceiver = teach.gameObject;   // its clip's end shrinks it again
+		teach.FinishMsgContent = teachUI.Find("FinishMsg/FinishMsgContent").GetComponent<UILabel>();
+		teach.ChangeTranck = teachUI.Find("ChangeTranck").gameObject;
+		teach.ChangeTranckDir = teachUI.Find("ChangeTranck/ChangeTranckDir").GetComponent<UISprite>();
+		teach.ChangeTranckHeadIcon = teachUI.Find("ChangeTranck/ChangeTranckHeadIcon").GetComponent<UISprite>();
+		teach.SpeedUp = teachUI.Find("SpeedUp").gameObject;
+		teach.SpeedUpDir = teachUI.Find("SpeedUp/SpeedUpDir").GetComponent<UISprite>();
+		teach.SpeedUpIcon = teachUI.Find("SpeedUp/SpeedUpIcon").GetComponent<UISprite>();
+
 		// the count-down plays its show clip by itself; its clips call back at their ends
 		GameObject countDown = Child(go, "CountDown");
 		ui.countDownBody = countDown;
@@ -139,7 +154,7 @@ public static partial class Scenes
 			GameObject p = Child(prefabs, name);
 			p.AddComponent<MyGoodsProperty>().goodsType = type;
 			if (type >= GameInfo.GoodsType.AI_car && type <= GameInfo.GoodsType.Static_AICar_jump) AICar(p, type);
-			else if (type <= GameInfo.GoodsType.van) Item(p, type);
+			else if (type <= GameInfo.GoodsType.van || type >= GameInfo.GoodsType.TeachCheck_TurnLeft) Item(p, type);
 			else if (type == GameInfo.GoodsType.Rocket_Effect) p.AddComponent<RocketMove>();
 			pool.poolItems.Add(new MyObjectPoolItem { prefab = p, objType = type, count = 1 });
 		}
@@ -162,10 +177,14 @@ public static partial class Scenes
 			case GameInfo.GoodsType.giftBox: item.type = GameInfo.MyItemType.giftBox; break;
 			case GameInfo.GoodsType.Tool_diamond: item.type = GameInfo.MyItemType.diamond; break;
 			case GameInfo.GoodsType.JumpBorad: item.type = GameInfo.MyItemType.JumpBorad; p.tag = "Obstacle"; break;
+			case GameInfo.GoodsType.TeachCheck_TurnLeft:
+			case GameInfo.GoodsType.TeachCheck_TurnRight:
+			case GameInfo.GoodsType.TeachCheck_SpeedUp:
 			case GameInfo.GoodsType.TeachCheck_Shoot:
 				p.tag = "Untagged";
 				FubenTeachTrigger teach = Child(p, "Trigger").AddComponent<FubenTeachTrigger>();
-				teach.type = GameInfo.FubenTeach_Type.ShootRocketTip;
+				teach.type = type == GameInfo.GoodsType.TeachCheck_TurnLeft ? GameInfo.FubenTeach_Type.TurnTip_Left : type == GameInfo.GoodsType.TeachCheck_TurnRight ? GameInfo.FubenTeach_Type.TurnTip_Right
+					: type == GameInfo.GoodsType.TeachCheck_SpeedUp ? GameInfo.FubenTeach_Type.AddSpeedTip : GameInfo.FubenTeach_Type.ShootRocketTip;
 				teach.rootTransform = p.transform;
 				break;
 			default:

@@ -83,17 +83,23 @@ public static class Touch
 		o.GetComponent<UIInput>().text = text;
 	}
 
-	// What the player sees: the active panels and the active labels with their texts.
+	// What the player sees: the active panels and the active labels with their texts, and in a race the player's
+	// car and the road's items and cars with their positions; not what is scaled to nothing.
 	public static string Screen()
 	{
 		var sb = new StringBuilder();
-		foreach (GameObject o in Engine.AllObjects().Where(o => o.activeInHierarchy))
+		foreach (GameObject o in Engine.AllObjects().Where(o => o.activeInHierarchy && !ScaledToNothing(o.transform)))
 		{
 			if (Has<UIPanel>(o) != null) sb.AppendLine("[panel] " + PathOf(o));
-			if (o.tag == "AICar" || o.tag == "MyItems" || o.tag == "Obstacle") sb.AppendLine("[" + o.tag + "] " + PathOf(o) + " " + o.transform.position);
+			if (o.tag == "Player" || o.tag == "AICar" || o.tag == "MyItems" || o.tag == "Obstacle") sb.AppendLine("[" + o.tag + "] " + PathOf(o) + " " + o.transform.position);
 			UILabel label = Has<UILabel>(o);
 			if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) sb.AppendLine(PathOf(o) + ": " + label.text);
 		}
 		return sb.ToString();
+	}
+
+	static bool ScaledToNothing(Transform t)
+	{
+		return t != null && (t.localScale == Vector3.zero || ScaledToNothing(t.parent));
 	}
 }

@@ -106,6 +106,10 @@ public class GameInfo {
 		PumpkinParts_ThrowOff,
 		TankParts_ThrowOff,
 		WatermelonParts_ThrowOff,
+		//教学检查点: 左右变道, 加速 (射击的是 TeachCheck_Shoot)
+		TeachCheck_TurnLeft,
+		TeachCheck_TurnRight,
+		TeachCheck_SpeedUp,
 	}
 
 	public enum MyItemType {

@@ -235,27 +235,37 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void TheFirstMissionTeachesShootingAndAcceptsOnlyTheAskedGesture()
+	public void TheFirstMissionTeachesLaneChangesSpeedUpAndShootingInTurnEachByItsOwnGesture()
 	{
 		Start(GameInfo.GameModeType.Fuben, 1);
-		Assert.True(Engine.RunUntil(() => Engine.AllObjects().Any(o => o.activeInHierarchy && o.name == "Trigger"), 300));
-		FubenTeachTrigger teach = Paved("Untagged", GameInfo.GoodsType.TeachCheck_Shoot).GetComponentInChildren<FubenTeachTrigger>();
 		GameObject car = Touch.Find("MyPlayer/car_collision");
-		Touch.Trigger(teach.gameObject, car);
-		Assert.Equal(4, MyGame.myGameState);
-		Assert.True(Device.Shown(UI + "Body/UI_Game_Teach(Clone)/ShotTipBody"));
-
-		Drag(-100, 0);
-		Assert.Equal(4, MyGame.myGameState);
-		FingerGestures.Tap(new Vector2(480, 100));
-		Assert.True(MyGame.isGameRunning());
+		// a lesson's trigger pauses the race; another gesture leaves it paused, the lesson's own goes on
+		void Lesson(GameInfo.GoodsType check, System.Action other, System.Action own)
+		{
+			Assert.True(Engine.RunUntil(() => Engine.AllObjects().Any(o => o.activeInHierarchy && Touch.Has<MyGoodsProperty>(o)?.goodsType == check), 300));
+			GameObject trigger = Paved("Untagged", check).GetComponentInChildren<FubenTeachTrigger>().gameObject;
+			Touch.Trigger(trigger, car);
+			Assert.Equal(4, MyGame.myGameState);
+			other();
+			Assert.Equal(4, MyGame.myGameState);
+			own();
+			Assert.True(MyGame.isGameRunning());
+			Engine.RunFor(0.5f);
+			Touch.Trigger(trigger, car, "OnTriggerExit");
+		}
+		Lesson(GameInfo.GoodsType.TeachCheck_TurnLeft, () => Drag(100, 0), () => Drag(-100, 0));
+		Assert.Contains("[Player] MyPlayer (-3.0,", Touch.Screen());   // one lane to the left
+		Lesson(GameInfo.GoodsType.TeachCheck_TurnRight, () => Drag(-100, 0), () => Drag(100, 0));
+		Lesson(GameInfo.GoodsType.TeachCheck_SpeedUp, () => FingerGestures.Tap(new Vector2(480, 100)), () => Drag(0, 100));
+		Assert.True(Player.getIsHighSpeedUsing());
+		Assert.True(GameInfo.IsTeachLevelCurFuben);
+		Lesson(GameInfo.GoodsType.TeachCheck_Shoot, () => Drag(-100, 0), () => FingerGestures.Tap(new Vector2(480, 100)));
 		Assert.Equal("2", Device.Text(UI + "Rockets"));
-
-		Touch.Trigger(teach.gameObject, car, "OnTriggerExit");
 		Assert.False(GameInfo.IsTeachLevelCurFuben);
-		Assert.Equal(XMLTools.ReadItemText("GameSceneStr/GameTeachFinishTips"), Device.Text(UI + "Body/UI_Game_Teach(Clone)/FinishMsgContent"));
-		Engine.RunFor(0.5f);
-		Drag(-100, 0);   // the lesson over, the car changes lane
+		Assert.Contains("FinishMsgContent: " + XMLTools.ReadItemText("GameSceneStr/GameTeachFinishTips"), Touch.Screen());
+		Engine.RunFor(5);
+		Assert.DoesNotContain("FinishMsgContent", Touch.Screen());   // shrunk away again
+		Drag(-100, 0);   // the lessons over, the car changes lane
 		Engine.RunFor(1);
 		Assert.True(Player.getCarRealRacePosX() < -2);
 		Assert.Empty(Engine.Exceptions);
