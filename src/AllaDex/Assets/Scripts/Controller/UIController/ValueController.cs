@@ -140,7 +140,7 @@ public class ValueController : MonoBehaviour {
 	{
 		if ((bool)((object[])data.parms)[0]) 
 		{
-			setAnchorOffsetValue((float)((object[])data.parms)[1] , ((object[])data.parms)[2].ToString());
+			setAnchorOffsetValue((float)((object[])data.parms)[1] , ((object[])data.parms)[2].ToString() , true , _fValue);
 		}
 	}
 
