@@ -127,6 +127,8 @@ public class MyMenuMissionBeginRaceController : MonoBehaviour
 		AppServiceBatchBuyShopItemRespone respone = action.resultObj as AppServiceBatchBuyShopItemRespone;
 		Debug.Log ("batchBuyDaoJuActionSuccess :" + respone.toJsonString());
 		if (respone.action != null && respone.action != String.Empty) {
+			enterFubenReq = null;
+			batchBuyReq = null ;
 			// show error ui
 			if(respone.action == "no_gold"){
 				if(UIController){
@@ -182,6 +184,7 @@ public class MyMenuMissionBeginRaceController : MonoBehaviour
 			}
 			UIController.showCheckingUI(errorMsg,(int)UIController.CheckingType.Checking,UIController.CheckingBtnSelectNum.OneBtn,new string[1]{"Ok"},String.Empty);
 		}
+		enterFubenReq = null;
 		batchBuyReq = null ;
 	}
 
@@ -619,6 +622,8 @@ public class MyMenuMissionBeginRaceController : MonoBehaviour
 						string errStr = XMLTools.ReadItemText("MenuSceneStr/batchBuyPropOverTopCount");
 						this.UIController.retryCheckingBtnActionEvent = this.cancelClose;
 						this.UIController.showCheckingUI(errStr,(int)UIController.CheckingType.Checking,UIController.CheckingBtnSelectNum.OneBtn,new string[1]{"Ok"},String.Empty);
+						choosePropNeedGolds -= itemModel.price ;
+						choosePropNeddGems -= itemModel.gem ;
 						return;
 					}
 				}
