@@ -1068,8 +1068,8 @@ public class UIController : MonoBehaviour {
 		}
 		
 		int vGroupId = vModel.id;
-		string vOtherSideUserId = vModel.createInfo.userId;
-		string vSelfUserId = vModel.joinInfo.userId;
+		string vOtherSideUserId = vModel.createInfo?.userId;
+		string vSelfUserId = vModel.joinInfo?.userId;
 		
 		mainController.continuePKMatchAction(vModel);
 	}
