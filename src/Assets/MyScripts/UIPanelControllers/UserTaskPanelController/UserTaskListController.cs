@@ -260,6 +260,7 @@ public class UserTaskListController : MonoBehaviour
 			(displayItemsList [i] as GameObject).SetActive (false);
 		}
 		displayItemsList = null;
+		itemsCount = 0;
 	}
 	
 	private void setItemsClick (bool active)
