@@ -88,7 +88,8 @@ public class CItemPrefab : MonoBehaviour
 	private void OnItemClick()
 	{
 		int index = NotificationButtonInterface.GetTabIndex();
-		ComResultUI.m_Model = m_Model;
+		if(ComResultUI != null)
+			ComResultUI.m_Model = m_Model;
 		if(index == 0)
 		{
 			//Arena
