@@ -138,7 +138,7 @@ public class CyvobexCarGameUnpacking_Logic
 
 		m_ReturnString.Add(m_modelCarinfo.createInfo.carInfo.pk);
 		//Althelm
-		if(!strRivalAlthelm.Equals(string.Empty))
+		if(m_modelCarinfo.joinInfo.carInfo == null)
 		{
 			m_ReturnString.Add(strRivalAlthelm);
 		}else
