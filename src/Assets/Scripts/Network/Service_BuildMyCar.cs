@@ -65,7 +65,7 @@ public class HttpService_BuildMyCar : MonoBehaviour
 		uiController.exitCheckingBtnActionEvent = onExitActionWhenLoadRallyItemListError;
 		
 	
-		uiController.showCheckingUI(respone._msg, UIController.kShowCheckingType_Warning, UIController.kShowCheckingButtonType_Ok, new string[]{"Ok"}, string.Empty);
+		uiController.showCheckingUI(respone != null ? respone._msg : string.Empty, UIController.kShowCheckingType_Warning, UIController.kShowCheckingButtonType_Ok, new string[]{"Ok"}, string.Empty);
 
         isLock = false;
 	}

@@ -133,7 +133,7 @@ public class HttpService_BuyShopCopilotRandomItem : MonoBehaviour
 		
         
 
-        uiController.showCheckingUI(respone._msg,
+        uiController.showCheckingUI(respone != null ? respone._msg : string.Empty,
                                         UIController.kShowCheckingType_Warning,
                                         UIController.kShowCheckingButtonType_Ok,
                                         new string[] { "Ok" },

@@ -119,7 +119,7 @@ public class HttpService_ClickToBuyProps : MonoBehaviour
 
 
 
-        uiController.showCheckingUI(respone._msg,
+        uiController.showCheckingUI(respone != null ? respone._msg : string.Empty,
                                         UIController.kShowCheckingType_Warning,
                                         UIController.kShowCheckingButtonType_Ok,
                                         new string[] { "Ok" },

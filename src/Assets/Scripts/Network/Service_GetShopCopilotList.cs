@@ -70,7 +70,7 @@ public class HttpService_GetShopCopilotList : MonoBehaviour
 		uiController.retryCheckingBtnActionEvent = onRetryActionWhenLoadRallyItemListError;
 		uiController.exitCheckingBtnActionEvent = onExitActionWhenLoadRallyItemListError;
 		
-		uiController.showCheckingUI(repone._msg,
+		uiController.showCheckingUI(repone != null ? repone._msg : string.Empty,
 						UIController.kShowCheckingType_Warning,
 						UIController.kShowCheckingButtonType_Ok,new string[] { "Ok" },string.Empty);
 

@@ -67,7 +67,7 @@ public class HttpService_SetPKMatchInformationRead : MonoBehaviour
 
         uiController.retryCheckingBtnActionEvent = new MyTools.btnActionDelegate(onRetryActionWhenLoadRallyItemListError);
         uiController.exitCheckingBtnActionEvent = new MyTools.btnActionDelegate(onExitActionWhenLoadRallyItemListError);
-        uiController.showCheckingUI(MyRespone._msg, 3, 1, new string[] { "Ok" }, string.Empty);
+        uiController.showCheckingUI(MyRespone != null ? MyRespone._msg : string.Empty, 3, 1, new string[] { "Ok" }, string.Empty);
 
         isLock = false;
     }

@@ -84,7 +84,7 @@ public class HttpService_GetAnnouncement : MonoBehaviour
 		uiController.retryCheckingBtnActionEvent = onRetryActionWhenLoadRallyItemListError;
 		
 		uiController.exitCheckingBtnActionEvent = onExitActionWhenLoadRallyItemListError;
-		uiController.showCheckingUI(resp._msg,3, 1, new string[]{"Ok"});
+		uiController.showCheckingUI(resp != null ? resp._msg : string.Empty,3, 1, new string[]{"Ok"});
 		
 		isLock = false;
 	}
