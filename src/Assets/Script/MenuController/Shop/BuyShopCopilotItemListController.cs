@@ -75,6 +75,7 @@ public class BuyShopCopilotItemListController : MonoBehaviour {
 		mDisplayItemsCount = Mathf.RoundToInt(tClipRangeH/mItemHeight);
 		
 		dataList = list;
+		_isSpwaned = false;
 		spwan(20, ItemPrefabeObject,PrefabRandomItemObject);
 		
 		removeItems();
@@ -265,6 +266,11 @@ public class BuyShopCopilotItemListController : MonoBehaviour {
 			bool IsEqual  =	baseC.IsTypeEqualRandomAboutCopilot(myModel);
 					
 					
+			if(i < spwanItemsList.Count && hasItemComponent(spwanItemsList[i] as GameObject, IsEqual))
+			{
+				continue;
+			}
+			
 			if(IsEqual)
 			{
 				insObject = (GameObject)Instantiate(prefabeRandomObject);
@@ -301,10 +307,27 @@ public class BuyShopCopilotItemListController : MonoBehaviour {
 				child.gameObject.layer = insObject.layer;
 			}
 
-			spwanItemsList.Add(insObject);
+			if(i < spwanItemsList.Count)
+			{
+				Destroy(spwanItemsList[i] as GameObject);
+				spwanItemsList[i] = insObject;
+			}
+			else
+			{
+				spwanItemsList.Add(insObject);
+			}
 		}
 		
 		_isSpwaned = true;
+	}
+	
+	private bool hasItemComponent(GameObject obj, bool isRandom)
+	{
+		if(isRandom)
+		{
+			return obj.GetComponent<BuyShopCopilotRandomItem>() != null;
+		}
+		return obj.GetComponent<BuyShopCopilot>() != null;
 	}
 	
 	//生成备用的Item
