@@ -349,7 +349,7 @@ public class MyCopilotItemListController : MonoBehaviour {
 	
 	private void setBottomGap()
 	{
-		if(bottomGap)
+		if(bottomGap && displayItemsList.Count > 0)
 		{
 			bottomGap.transform.localPosition = new Vector3(
 				0f,
