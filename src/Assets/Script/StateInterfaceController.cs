@@ -79,8 +79,9 @@ public class CElectmentObject
 
 	public void RunNextEffect(int nCurrentCount , int ntotalcount)
 	{
-		TempInfo[nCurrentCount - 1].SetActive(false);
-		CPrefabeShurikenLogic CA = TempInfo[nCurrentCount].GetComponent<CPrefabeShurikenLogic>();
+		int vOffset = TempInfo.Count - ntotalcount;
+		TempInfo[vOffset + nCurrentCount - 1].SetActive(false);
+		CPrefabeShurikenLogic CA = TempInfo[vOffset + nCurrentCount].GetComponent<CPrefabeShurikenLogic>();
 		CurrentStep++;
 		CA.StarRun();
 	}
@@ -429,7 +430,11 @@ public class StateInterfaceController : MonoBehaviour
 		{
 			if(_Instance == null)
 			{
-				_Instance = new StateInterfaceController();
+				_Instance = (StateInterfaceController)FindObjectOfType(typeof(StateInterfaceController));
+				if(_Instance == null)
+				{
+					_Instance = new GameObject("StateInterfaceController").AddComponent<StateInterfaceController>();
+				}
 			}
 		}
 		return _Instance;
