@@ -118,7 +118,7 @@ public static class AppUserDataManager
 		if (AppUserDataManager.curUserId == null) {
 			AppUserDataManager.curUserId = "default";
 		}
-		if (AppUserDataManager.mAppUserDataManager_curAppUserDataInfo == null) {
+		if (AppUserDataManager.mAppUserDataManager_curAppUserDataInfo == null || AppUserDataManager.mAppUserDataManager_curAppUserDataInfo.userId != AppUserDataManager.curUserId) {
 			AppUserDataManager.mAppUserDataManager_curAppUserDataInfo = new AppUserDataInfo ();
 			AppUserDataManager.mAppUserDataManager_curAppUserDataInfo.userId = AppUserDataManager.curUserId;
 			AppUserDataManager.mAppUserDataManager_curAppUserDataInfo.reloadData ();
