@@ -53,10 +53,6 @@ public class MyMenuMapController : MonoBehaviour
 	//initPos ajust
 	public void init(ArrayList list)
 	{
-		if (isInit)
-		{
-			return;
-		}
 		isInit = true;
 		
 		int tMissionIndex= -1;
@@ -145,8 +141,11 @@ public class MyMenuMapController : MonoBehaviour
 			UpdateMissionItemWithMapIndex(_curActiveMapIndex + 1);
 			mapItem[GetNormalIndex(_curActiveMapIndex - 1)].localPosition = new Vector3(0, -579, 1);
 			UpdateMissionItemWithMapIndex(_curActiveMapIndex - 1);
-			mapItem[GetNormalIndex(_curActiveMapIndex - 2)].localPosition = new Vector3(0, -579 * 2, 1);
-			UpdateMissionItemWithMapIndex(_curActiveMapIndex - 2);
+			if (_curActiveMapIndex - 2 >= 0)
+			{
+				mapItem[GetNormalIndex(_curActiveMapIndex - 2)].localPosition = new Vector3(0, -579 * 2, 1);
+				UpdateMissionItemWithMapIndex(_curActiveMapIndex - 2);
+			}
 		}
 		else 
 		{
