@@ -63,10 +63,9 @@ public class HttpService_GetCarPartList : MonoBehaviour
     {
         Debug.Log("[HttpService_GetCarPartList][NetworkRequestsFail]");
         uiController.hideCheckingUI();
-        AppServiceBuyShopCopilotRespone json = action.resultObj as AppServiceBuyShopCopilotRespone;
+        AppServiceGetMyCarPartsListRespone json = action.resultObj as AppServiceGetMyCarPartsListRespone;
         isLoadRallyItemList = false;
         uiController.retryCheckingBtnActionEvent = onRetryActionWhenLoadRallyItemListError;
-        loadCarPartItemList();
         uiController.showCheckingUI(json._msg, 3, 1, new string[] { "Ok" });
     }
 
