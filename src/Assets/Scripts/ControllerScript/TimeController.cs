@@ -33,7 +33,7 @@ public class TimerController : MonoBehaviour
         {
             string CreatorId = vModel.createInfo.userId;
             string CurrentUserId = AppUserDataManager.curUserId;
-            if (CurrentUserId.Equals(CreatorId) && vModel.winUserId.Equals(CurrentUserId))
+            if (CurrentUserId.Equals(vModel.winUserId))
             {
                 if (vModel.gold != 0)
                 {
@@ -69,7 +69,7 @@ public class TimerController : MonoBehaviour
         if (vModel.finish.Equals("1"))
         {
             ItemResult = MyChallengeItemType.Finish;
-            if (CurrentUserId.Equals(CreatorId) && vModel.winUserId.Equals(CurrentUserId))
+            if (CurrentUserId.Equals(vModel.winUserId))
             {
                 LabelCurrentState.text = XMLTools.ReadItemText("MenuSceneStr/PKMatchWinTit");
             }
