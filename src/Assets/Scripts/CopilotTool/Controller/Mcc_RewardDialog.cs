@@ -185,6 +185,12 @@ public class RewardDialog : RewardDialogLogic {
                     FillUIAboutCopilot();
                     break;
                 }
+                case CurrentRandomDrawType.Copilot:
+                {
+                    _model = (MyCopilotItemListModel)GetIArrayListObjectByIndex(_CUserBugRandomCopilotItem, CurrentRandomDrawType.Copilot, RewardCount - 1);
+                    FillUIAboutCopilot();
+                    break;
+                }
                 default:
                 {
                     break;
