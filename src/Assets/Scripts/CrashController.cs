@@ -87,14 +87,14 @@ using System.Collections.Generic;
 		MyTools.MyCollisionDirection korl = GetHitDirection(other.contacts[contactPoint].normal,dot);
 		if(korl == MyTools.MyCollisionDirection.Forward){
 			if(m_tr.position.z > other.contacts[contactPoint].point.z){
-				if(dot == -1){
+				if(dot < 0){
 					korl = MyTools.MyCollisionDirection.Forward;
 				}else{
 					korl = MyTools.MyCollisionDirection.Behind;
 				}
 					
 			}else{
-				if(dot == -1){
+				if(dot < 0){
 					korl = MyTools.MyCollisionDirection.Behind;
 				}else{
 					korl = MyTools.MyCollisionDirection.Forward;

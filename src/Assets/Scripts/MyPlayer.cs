@@ -713,7 +713,7 @@ public class MyPlayer : MonoBehaviour {
 					{//玩家车的攻击力大于AI车的防御力
 						HitCarExplosion(iteamCarAI,false,true,direction);
 					}
-					else  if(isHuiFuJiaDuDown&&dot!=-1)
+					else  if(isHuiFuJiaDuDown&&dot>=0)
 					{
 						iteamCarAI.HitTurnTrack();
 					}
@@ -743,7 +743,7 @@ public class MyPlayer : MonoBehaviour {
 				else//没撞坏
 				{
 					AddShortTimeprotectShield(false);//开启连击保护罩
-					if(dot==-1)
+					if(dot<0)
 					{
 						iteamCarAI.CarShark(2);
 					}
@@ -765,7 +765,7 @@ public class MyPlayer : MonoBehaviour {
 				else
 				{
 					AddShortTimeprotectShield(false);//开启连击保护罩
-					if(dot==-1)
+					if(dot<0)
 					{
 						iteamCarAI.CarShark(1);
 					}
