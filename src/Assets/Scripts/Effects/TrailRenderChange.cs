@@ -66,7 +66,7 @@ public class TrailRenderChange : MonoBehaviour {
 		}else{
 			_fTemp=Mathf.Clamp01(_curChangeRoateTime/changeRoateCycle);
 			_vctTemp=_startRotation+_changeRoateDirection*_fTemp*changeRotation;
-			_tr.rotation=Quaternion.Euler(_vctTemp);
+			_tr.localRotation=Quaternion.Euler(_vctTemp);
 		}
 
 		_curChangeLenTime+=Time.deltaTime;
@@ -75,7 +75,7 @@ public class TrailRenderChange : MonoBehaviour {
 			_changeLenDirection=-_changeLenDirection;
 		}else{
 			_fTemp=Mathf.Clamp01(_curChangeLenTime/changeLenCycle)*_changeLenDirection*changeLen;
-			_trailRenderer.time+=_fTemp;
+			_trailRenderer.time=_startLen+_fTemp;
 		}
 	}
 }
