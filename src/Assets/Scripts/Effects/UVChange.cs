@@ -60,7 +60,7 @@ public class UVChange : MonoBehaviour {
     {
 			for (int i = 0; i < startUv.Length; i++) {
 				vect[i].x = startUv[i].x + row;
-				vect[i].y = startUv[i].y + uvRow - 1 - line;
+				vect[i].y = startUv[i].y + uvLine - 1 - line;
 			}
     }
 
@@ -107,7 +107,7 @@ public class UVChange : MonoBehaviour {
         switch (billboarding)
         {
             case (CameraFacingMode.BillBoard):
-				mTr.LookAt(ploarAxis);
+				mTr.LookAt(mainCam.transform.position);
                 break;
             case (CameraFacingMode.Horizontal):
 				ploarAxis.x = ploarAxis.z = 0;
