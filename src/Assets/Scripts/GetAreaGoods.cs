@@ -20,7 +20,7 @@ public class GetAreaGoods : MonoBehaviour {
 		}
 		switch(nCheckType){
 			case 0:
-				if(checkObj.layer == dealLayer){
+				if(((1 << checkObj.layer) & dealLayer.value) != 0){
 					arrGoodsInCheckArea.Add(other.transform);
 				}
 				break;
@@ -46,7 +46,7 @@ public class GetAreaGoods : MonoBehaviour {
 		}
 		switch(nCheckType){
 			case 0:
-				if(checkObj.layer == dealLayer){
+				if(((1 << checkObj.layer) & dealLayer.value) != 0){
 					arrGoodsInCheckArea.Remove(other.transform);
 				}
 				break;
