@@ -111,7 +111,7 @@ public class HttpService_ClickToBuyProps : MonoBehaviour
 
         uiController.hideCheckingUI();
 
-        AppServiceBuyShopCopilotRandomRespone respone = action.resultObj as AppServiceBuyShopCopilotRandomRespone;
+        AppServiceBuyRallyDaoJuRespone respone = action.resultObj as AppServiceBuyRallyDaoJuRespone;
 
 
         uiController.retryCheckingBtnActionEvent = onRetryActionWhenLoadRallyItemListError;

@@ -70,7 +70,7 @@ public class HttpService_GetCarPartShopList1 : MonoBehaviour
     {
         Debug.Log("[HttpService_GetCarPartShopList][NetworkRequestsFail]");
         uiController.hideCheckingUI();
-        AppServiceBuyShopCopilotRespone json = action.resultObj as AppServiceBuyShopCopilotRespone;
+        AppServiceGetMyCarPartsShopListRespone json = action.resultObj as AppServiceGetMyCarPartsShopListRespone;
         uiController.retryCheckingBtnActionEvent = onRetryActionWhenLoadRallyItemListError;
         uiController.exitCheckingBtnActionEvent = onExitActionWhenLoadRallyItemListError;
         uiController.showCheckingUI(json._msg, 3, 2);
