@@ -8,6 +8,10 @@ public static class AppFubenInfoManager
 
     public static void setCurUserId(string id)
     {
+        if (userId != id)
+        {
+            fubenInfoModel = null;
+        }
         userId = id;
     }
 
