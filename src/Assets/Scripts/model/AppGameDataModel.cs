@@ -26,7 +26,7 @@ public class AppGameDataModel : MyModel
         setFieldFromJsonData<string>("playSkey", jData);                                            //对战唯一标识
         setFieldFromJsonData<string>("mapGroup", jData);                                            //地图组
         setFieldFromJsonData<string>("mapPk", jData);                                               //地图ID
-        setArrayModelFromJsonData<BossInfoModel>("bossInfo", jData);                                //boss信息
+        setModelFieldFromJsonData<BossInfoModel>("bossInfo", jData);                                //boss信息
         setFieldFromJsonData<int>("curCompititionModeMatchId", jData);                              //当前竞赛模式选择的比赛id
         setFieldFromJsonData<string>("curRallyModeRallyGroupId", jData);                            //当前集团模式选择的集团id
         setFieldFromJsonData<string>("note", jData);                                                //副本简介 
