@@ -510,9 +510,9 @@ public class MyMenuShopPanelController : MonoBehaviour {
 		
 		if(actionResult.list != null){
 			if (!isShopPanelOnShow) {
-				initShopList(actionResult.list,1);
+				initShopList(actionResult.list,4);
 			}else{
-				showShopList(actionResult.list,1);
+				showShopList(actionResult.list,4);
 			}
 		}else{
 			Debug.LogWarning("getshopcarList action list is null!!!");
