@@ -411,11 +411,11 @@ public class MyCarPartsController : MonoBehaviour {
 		switch(attackLevel)
 		{
 			case 0:
-			case 2:
 				carLeftRearview.SetActive(true);
 				carRightRearview.SetActive(true);
 				break;
 			case 1:
+			case 2:
 				carLeftRearview_plus.SetActive(true);
 				carRightRearview_plus.SetActive(true);
 				break;
