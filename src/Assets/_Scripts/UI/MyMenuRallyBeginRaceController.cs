@@ -440,6 +440,8 @@ public class MyMenuRallyBeginRaceController : MonoBehaviour
 	            	this.UIController.showCheckingUI(msgStr, 0x03, 0x01, new string[] { "Ok" }, string.Empty);
 				}
 			}
+			this.enterRallyReq = null;
+			this.batchBuyReq = null;
 		}
 		else
 		{
@@ -477,6 +479,7 @@ public class MyMenuRallyBeginRaceController : MonoBehaviour
 	        this.UIController.showCheckingUI(msgStr, 0x03, 0x01, new string[] { "Ok" }, string.Empty);
 		}
 		
+		this.enterRallyReq = null;
 		this.batchBuyReq = null;
     }
     
@@ -973,6 +976,8 @@ public class MyMenuRallyBeginRaceController : MonoBehaviour
 			            string resultTip = XMLTools.ReadItemText("MenuSceneStr/batchBuyPropOverTopCount");
 			            this.UIController.retryCheckingBtnActionEvent = new MyTools.btnActionDelegate(this.cancelClose);
 			            this.UIController.showCheckingUI(resultTip, 0x03, 0x01, new string[] { "Ok" }, string.Empty);
+						this.choosePropNeedGolds -= sModel.price;
+						this.choosePropNeddGems -= sModel.gem;
 						return;
 					}
 				}
