@@ -281,7 +281,7 @@ public class BaseItem_Copilot : MonoBehaviour
 		{
 			UnityEngine.Debug.LogError("e2 Effect is Null!!!");
 		}
-		if (isNeedShowEffect2 && isCurrentCarPkInThisDetailModel(copilotEffectDetailModel))
+		if (isNeedShowEffect2 && copilotEffectDetailModel != null && isCurrentCarPkInThisDetailModel(copilotEffectDetailModel))
 		{
 			return copilotEffectDetailModel;
 		}
@@ -296,7 +296,7 @@ public class BaseItem_Copilot : MonoBehaviour
 		{
 			UnityEngine.Debug.LogError("e2 Effect is Null!!!");
 		}
-		if (isNeedShowEffect2 && isCurrentCarPkInThisDetailModel(copilotEffectDetailModel))
+		if (isNeedShowEffect2 && copilotEffectDetailModel != null && isCurrentCarPkInThisDetailModel(copilotEffectDetailModel))
 		{
 			return copilotEffectDetailModel;
 		}

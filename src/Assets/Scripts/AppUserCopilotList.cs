@@ -80,6 +80,7 @@ public class AppUserCopilotList
 		foreach (MyCopilotItemListModel tc in this.myCopilotListModel.list) {
 			if (tc.carId == id) {
 				returnModel = tc.copilotInfo.effect.e1.carProperty;
+				if (tc.copilotInfo.effect.e2 != null)
 				foreach (string tcc in tc.copilotInfo.effect.e2.carPkList) {
 					if (tcc == pk) {
 						returnModel = tc.copilotInfo.effect.e2.carProperty;
