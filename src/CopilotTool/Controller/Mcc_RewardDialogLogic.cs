@@ -154,7 +154,7 @@ public class RewardDialogLogic : BaseItem_Copilot {
         InitArrayList();
         if (isGetCopilot(vData) == true)
         {
-            AryData = vData.userCopilotList;
+            AryData = (ArrayList)vData.userCopilotList.Clone();
         }
     }
 
@@ -169,7 +169,7 @@ public class RewardDialogLogic : BaseItem_Copilot {
         InitArrayList();
         if (isGetPart(vData) == true)
         {
-            AryData = vData.prizeCarpartsList;
+            AryData = (ArrayList)vData.prizeCarpartsList.Clone();
         }
     }
 
