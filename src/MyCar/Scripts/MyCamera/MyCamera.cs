@@ -67,6 +67,7 @@ public class MyCamera : MonoBehaviour
 				viewAngle = 12f;
 			break;
 		}
+		_farViewDistance = viewDistance + farViewDistanceRange;
 	}
 
 	public void OnChangeViewAngle(){
