@@ -80,6 +80,7 @@ public class HttpService_GetBuyPropsModuleItem : MonoBehaviour
     {
         Debug.Log("getRallyItemListActionFail");
         uiController.hideCheckingUI();
+        isLock = false;
 
         AppServiceGetRallyItemListRespone responseObj =
             action.resultObj as AppServiceGetRallyItemListRespone;
