@@ -86,13 +86,19 @@ public class CarPkModule_Result : BaseItem
             }
         }
 
-        this._baseFunction_SetLabelText(ref JoinScore, vModel.joinInfo.userScore.ToString());
-        this.JoinScore.text = string.Format("{0}{1}", XMLTools.ReadItemText("MenuSceneStr/Get"), this.JoinScore.text);
+        if (IsObjectTypeNull<CompititionMatchItemUserInfoModel>(vModel.joinInfo) == false)
+        {
+            this._baseFunction_SetLabelText(ref JoinScore, vModel.joinInfo.userScore.ToString());
+            this.JoinScore.text = string.Format("{0}{1}", XMLTools.ReadItemText("MenuSceneStr/Get"), this.JoinScore.text);
+        }
         //------------
 
         this._baseFunction_SetSpriteName(ref CarPic, vModel.createInfo.carInfo.pk, true);
         this._baseFunction_SetSpriteName(ref CarModifyLevel,base.GetCarModifyLevelSpriteName(vModel), true);
-        this._baseFunction_SetSpriteName(ref JoinCarPic, vModel.joinInfo.carInfo.pk, true);
+        if (IsObjectTypeNull<CompititionMatchItemUserInfoModel>(vModel.joinInfo) == false && IsObjectTypeNull<CarModel>(vModel.joinInfo.carInfo) == false)
+        {
+            this._baseFunction_SetSpriteName(ref JoinCarPic, vModel.joinInfo.carInfo.pk, true);
+        }
         this._baseFunction_SetSpriteName(ref JoinCarModifyLevel,base.GetCarModifyLevelSpriteName(vModel, true), true);
         //------------
 
