@@ -57,6 +57,9 @@ public class ResultsButtonModuleManagement : MonoBehaviour
         _Model = vModel;
 
         BaseItem baseItem = new BaseItem();
+        baseItem.SetGameObjectActive(ref ReChallenge, false);
+        baseItem.SetGameObjectActive(ref GetBonus, false);
+        baseItem.SetGameObjectActive(ref Default, false);
         if (baseItem.IsCurrentUserWin(vModel) == true)
         {
             if (baseItem.IsWinUserReceiveAwards(vModel) == true)
