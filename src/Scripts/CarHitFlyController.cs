@@ -64,8 +64,8 @@ public class CarHitFlyController : MonoBehaviour
     private void Fly()
     {
         _vctMovePos.x = _animationCurveX.Evaluate(_factor) * _totallMovePosX;
-        _vctMovePos.y = _animationCurveX.Evaluate(_factor) * _totallMovePosY;
-        _vctMovePos.z = _animationCurveX.Evaluate(_factor) * _totallMovePosZ;
+        _vctMovePos.y = _animationCurveY.Evaluate(_factor) * _totallMovePosY;
+        _vctMovePos.z = _animationCurveZ.Evaluate(_factor) * _totallMovePosZ;
         _vctCurrentPos = _vctMovePos + _vctStartPos;
 
         _vctCurrentPos.z += _targetTransform.position.z - _vctStartTargetPos.z;
