@@ -115,6 +115,7 @@ public class MyScene : MonoBehaviour
 		{
 		case GameInfo.GameModeType.Fuben:
 			MyGame.m_Game.mUI.UpdateUIMap (curZ - mAddRaceLen, mCurEndPos - mAddRaceLen);
+			CheckPassCheckPoints ();
 				break;
 		case GameInfo.GameModeType.Race:
 		case GameInfo.GameModeType.Compitition:
