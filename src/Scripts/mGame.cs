@@ -584,6 +584,7 @@ public class MyGame : MonoBehaviour {
 	}
 	
 	public void setGameReStart() {
+		AppUserDataManager.curUserRallyItemList().resetPropListUsedNum();
 		Time.timeScale = 1;
 		LoadingManager.loadScene("Game");
 	}
