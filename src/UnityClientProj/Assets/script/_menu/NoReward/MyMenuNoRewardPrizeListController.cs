@@ -64,7 +64,7 @@ public class MyMenuNoRewardPrizeListController : MonoBehaviour
         }
 
         AppServiceGetNoRewardPrizeListRespone respone = action.resultObj as AppServiceGetNoRewardPrizeListRespone;
-        if (respone.list != null)
+        if (respone.list != null && respone.list.Count > 0)
         {
             body.SetActive(true);
             BaseStackSequences_Controller.DoShowObjectStatic(gameObject);
