@@ -659,6 +659,7 @@ public class CompititionResultInterface : MonoBehaviour {
         }
         _BonusArry = vM.pkGroupList;
         ArryListTotalCount = _BonusArry.Count;
+        ArryListCurrentIndex = 0;
         _ShowBonusItem(0);
     }
 

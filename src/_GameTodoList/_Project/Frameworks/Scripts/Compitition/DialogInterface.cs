@@ -55,6 +55,7 @@ public class DialogInterface : MonoBehaviour
 
     public void Show()
     {
+        ArryListCurrentIndex = 0;
         _ShowBonusItem(0);
     }
 
