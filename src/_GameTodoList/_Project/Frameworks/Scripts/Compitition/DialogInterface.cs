@@ -217,7 +217,10 @@ public class DialogInterface : MonoBehaviour
 
     void _ReSetValue()
     {
-        _BonusArry.Clear();
+        if (_BonusArry != null)
+        {
+            _BonusArry.Clear();
+        }
         _BonusArry = null;
         ArryListTotalCount = 0;
         ArryListCurrentIndex = 0;
