@@ -340,7 +340,7 @@ public class MyMenuRallyItemListController : MonoBehaviour {
 
     private void setBottomGap()
     {
-        if (bottomGap)
+        if (bottomGap && displayItemsList.Count > 0)
         {
             bottomGap.transform.localPosition = new Vector3(0, (displayItemsList[displayItemsList.Count - 1] as GameObject).transform.localPosition.y - mItemHeight - mItemGap, 0);
         }
