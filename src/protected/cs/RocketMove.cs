@@ -56,7 +56,7 @@ public class RocketMove : MonoBehaviour {
 				
 			}else{
 				m_fAddSpeed = addSpeed * animationCurve.Evaluate(v) + m_fStartSpeed;
-				vctMove = new Vector3(0.0f,m_fAddSpeed * Time.deltaTime,0.0f); 
+				vctMove = new Vector3(0.0f,0.0f,m_fAddSpeed * Time.deltaTime); 
 				m_tr.Translate(vctMove,Space.World); 
 			}
 			
