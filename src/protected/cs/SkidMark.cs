@@ -57,7 +57,7 @@ public class SkidMark : MonoBehaviour {
 			markSection lastSec = skidmarks[lastIndex%maxMarks];
 	
 			if ((curSection.pos - lastSec.pos).sqrMagnitude < 0.001f) {
-				return m_nNumMarks;
+				return lastIndex;
 			}
 			
 			Vector3 offset = Vector3.Cross((curSection.pos - lastSec.pos), normal).normalized;
