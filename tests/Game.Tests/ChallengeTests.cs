@@ -123,6 +123,27 @@ public class ChallengeTests
 	}
 
 	[Fact]
+	public void AMissionWhosePropPurchaseIsRefusedCanBeStartedAgain()
+	{
+		Device.EnterMenu();
+		Touch.Click("UIController", "bsBtnOnClick");
+		Shows(Map + "spwanItem_0/title", "the mission map");
+		Touch.Click(Map + "spwanItem_0", "onItemClick");
+		Device.Until(() => Device.Text("UIController/MissionBeginRaceCtrl/itemListGrid/spwanItem_0/count") == "3", "the shield prop");
+		Touch.Click("UIController/MissionBeginRaceCtrl/itemListGrid/spwanItem_0", "itemOnClick");
+		ServerUser["gold"] = 0;   // spent on another device
+		Touch.Click("UIController/MissionBeginRaceCtrl", "goRallyBtnOnClick");
+		Device.Until(() => Device.Text(Alert + "/mTitle") == XMLTools.ReadItemText("MenuSceneStr/AlertMsgNoGoldTit"), "the no-gold alert");
+		ServerUser["gold"] = 5600;
+		Touch.Click(Alert, "leftBtnOnClick");
+		Shows("UIController/ShopPanelCrtl", "the gold shop");
+		Touch.Click("UIController/ShopPanelCrtl", "cancelBtnOnClick");
+		Touch.Click("UIController/MissionBeginRaceCtrl", "goRallyBtnOnClick");
+		ToTheRace(GameInfo.GameModeType.Fuben);
+		Assert.Equal(5500, (int)ServerUser["gold"]);
+	}
+
+	[Fact]
 	public void AMissionAboveThePlayersLevelIsRefusedWithoutAsking()
 	{
 		JsonNode first = Device.Server.State["fuben"]["list"][0]["sons"][0];
@@ -170,6 +191,22 @@ public class ChallengeTests
 		Assert.Equal("1", AppGameDataManager.getGameDataModel().curRallyModeRallyGroupId);
 		Assert.Equal(5450, (int)ServerUser["gold"]);
 		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void NoRallyGroupForThePlayersLevelShowsAnEmptyList()
+	{
+		JsonNode open = Device.Server.State["rallyGroups"][0];
+		open["showUserLevelMin"] = 7;   // the new player is level 6; the other cup needs a car the player lacks
+		try
+		{
+			Device.EnterMenu();
+			Touch.Click("UIController", "llBtnOnClick");
+			Device.Until(() => !Device.Shown(Alert), "the rally groups");
+			Assert.False(Device.Shown("UIController/RallyGroupCtrl/MainGrid/spwanItem_0"));
+			Assert.Empty(Engine.Exceptions);
+		}
+		finally { open["showUserLevelMin"] = 1; }
 	}
 
 	[Fact]
@@ -254,6 +291,29 @@ public class ChallengeTests
 		Assert.Equal(ServerUser["id"].ToString(), m["createInfo"]["userId"].ToString());
 		Assert.Equal("0", (string)m["type"]);
 		Assert.Equal(5600 - 100 - 500, (int)ServerUser["gold"]);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void APropPurchaseTheServerRefusedCanBeMadeAgain()
+	{
+		Device.EnterMenu();
+		Hall();
+		Touch.Click("UIController/CompititionPanel/WorldChallengeButton");
+		string shield = Center + "CreateChallengeMatchPanel/BuyPropsModule/Grid/0PropsItem";
+		Shows(shield, "the props");
+		JsonArray shop = Device.Server.State["shop"]["props"].AsArray();
+		JsonNode withdrawn = shop[0];
+		shop.RemoveAt(0);   // taken out of the shop since the list came
+		try
+		{
+			Touch.Click(shield);
+			Device.Until(() => Device.Text(Alert + "/mContent") == "商品不存在", "the refusal");
+		}
+		finally { shop.Insert(0, withdrawn); }
+		Touch.Click(Alert, "leftBtnOnClick");
+		Touch.Click(shield);
+		Device.Until(() => Device.Text(shield + "/number") == "4", "the shield bought");
 		Assert.Empty(Engine.Exceptions);
 	}
 

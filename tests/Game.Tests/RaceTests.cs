@@ -84,6 +84,19 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void AFiredRocketFliesDownTheRoad()
+	{
+		Start(GameInfo.GameModeType.Fuben);
+		FingerGestures.Tap(new Vector2(480, 100));
+		Engine.RunFor(0.4f);
+		Transform rocket = Engine.AllObjects().First(o => o.activeInHierarchy && Touch.Has<RocketMove>(o) != null).transform;
+		Vector3 start = rocket.position;
+		Engine.RunFor(0.3f);
+		Assert.True(rocket.position.z > start.z + 5);
+		Assert.Equal(start.y, rocket.position.y, 2);
+	}
+
+	[Fact]
 	public void ACareerRaceEndsWhenTheOilRunsOutSendsTheResultAndShowsTheReward()
 	{
 		Start(GameInfo.GameModeType.Fuben);

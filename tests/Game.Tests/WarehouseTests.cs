@@ -109,6 +109,19 @@ public class WarehouseTests
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	[Fact]
+	public void FiringTheOnlyCopilotLeavesTheListEmpty()
+	{
+		Device.EnterMenu();
+		OpenMyCopilots();
+		Touch.Click(MyCp + "0");
+		Touch.Click(Cp + "/CopilotViewDialog", "OnFireCopilotButtonClick");
+		Touch.Click(Alert, "leftBtnOnClick");
+		Device.Until(() => Device.Text(Cp + "/CopilotPanel/NoThingLable") == "You have no copilots yet.", "the empty list");
+		Assert.False(Device.Shown(MyCp + "0"));
+		Assert.Empty(Engine.Exceptions);
+	}
+
 	static void OpenShopCopilot(int row)
 	{
 		OpenMyCopilots();
