@@ -1,4 +1,4 @@
-// The Menu's wiring for career missions, rally and PK challenges (jobs 24-29): the panels the code
+// The Menu's wiring for career missions, rally and PK challenges: the panels the code
 // loads from prefabs or finds by tag, with the inspector values their controllers need, and the
 // fly-in path to the race. The rally panels need nothing beyond their blank placeholders.
 using UnityEngine;
@@ -13,7 +13,7 @@ public static partial class Scenes
 		for (int i = 0; i < path.Transform.Length; i++)
 			path.Transform[i] = Child(path.gameObject, "Path" + i).transform;
 
-		// job 24, UI_Menu_MissionPanel: four map pages and the places of the mission items on them
+		// UI_Menu_MissionPanel: four map pages and the places of the mission items on them
 		GameObject mission = Child(ui.gameObject, "MissionPanelCtrl");
 		mission.AddComponent<UIPanel>();
 		mission.AddComponent<TweenPosition>();
@@ -29,7 +29,7 @@ public static partial class Scenes
 		for (int i = 0; i < 30; i++)
 			map.displayAllItemPos.Add(new Vector3(i % 3 * 150 - 150, i * 190, 0));
 
-		// jobs 26-29: the PK hall (arena and my challenges) with its two tabs, the "not finished" and "not collected"
+		// the PK hall (arena and my challenges) with its two tabs, the "not finished" and "not collected"
 		// filters of my challenges and its two challenge buttons
 		GameObject hall = ui.CompititionPanel = Child(ui.gameObject, "CompititionPanel");
 		hall.AddComponent<UIPanel>();

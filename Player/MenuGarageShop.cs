@@ -1,4 +1,4 @@
-// The Menu's garage and shop (jobs 10-17, 19): the panels get blank placeholders through UIController's
+// The Menu's garage and shop: the panels get blank placeholders through UIController's
 // fields; what the code cannot find by itself is wired here: the shop panel closed until opened (the top
 // bar's buttons open it only when it is not active), the upgrade/modify panels' UIController (a
 // GameObject field), and the draw service's answer target. The car draw in UIController calls the
@@ -10,25 +10,25 @@ public static partial class Scenes
 {
 	static partial void GarageAndShop(MainController main, UIController ui)
 	{
-		// jobs 16, 17: the shop panel, closed
+		// the shop panel, closed
 		GameObject shop = Panel(ui.gameObject, "ShopPanelCrtl");
 		shop.AddComponent<MyPanelController>();
 		ui.ShopPanelCrtl = shop.AddComponent<MyMenuShopPanelController>();
 
-		// jobs 13, 14: the upgrade and modify panels send their button to UIController
+		// the upgrade and modify panels send their button to UIController
 		ui.UpdateCarLevelPanel = Child(ui.gameObject, "UpdateCarLevelPanel").AddComponent<UpdateCarLevelController>();
 		ui.UpdateCarLevelPanel.UIController = ui.gameObject;
 		ui.UpdateCarPanel = Child(ui.gameObject, "UpdateCarPanel").AddComponent<UpdateCarController>();
 		ui.UpdateCarPanel.UIController = ui.gameObject;
 
-		// job 19: the prop purchase's confirm panel, hidden until a prop is clicked, with its slider and the slider's thumb
+		// the prop purchase's confirm panel, hidden until a prop is clicked, with its slider and the slider's thumb
 		ui.ShopBuyItemConfirmCtrl = Panel(ui.gameObject, "ShopBuyItemConfirmCtrl").AddComponent<MyMenuShopBuyItemConfirmController>();
 		UISlider slider = ui.ShopBuyItemConfirmCtrl.buySlider = Child(ui.ShopBuyItemConfirmCtrl.gameObject, "buySlider").AddComponent<UISlider>();
 		slider.gameObject.AddComponent<BoxCollider>();
 		slider.thumb = Child(slider.gameObject, "thumb").transform;
 		slider.thumb.gameObject.AddComponent<BoxCollider>();
 
-		// job 12: the reward dialog that shows what a draw won
+		// the reward dialog that shows what a draw won
 		RewardDialog reward = Panel(ui.gameObject, "RewardDialog").AddComponent<RewardDialog>();
 		reward.Animation_GiftContinueTime = 1f;
 		reward.Animation_BlackGroundContinueTime = 1f;

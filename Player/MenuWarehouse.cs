@@ -8,7 +8,7 @@ public static partial class Scenes
 {
 	static partial void WarehouseAndCopilots(MainController main, UIController ui)
 	{
-		// job 20: the warehouse. The list controller sits on the always-active root, as the combine dialog
+		// the warehouse. The list controller sits on the always-active root, as the combine dialog
 		// sends to it and its network action runs on it while the panel is hidden behind the dialog.
 		WareHouseMessageCenter ware = Root<WareHouseMessageCenter>("WareHouseMessageCenter");
 		GameObject wareGo = ware.gameObject;
@@ -34,7 +34,7 @@ public static partial class Scenes
 		props.MainPanel.AddComponent<UIPanel>().gameObject.AddComponent<UIDraggablePanel>();
 		props.MainGrid = Child(props.MainPanel, "MainGrid");
 
-		// jobs 21, 22: my copilots and the copilot shop. The services run on the always-active root.
+		// my copilots and the copilot shop. The services run on the always-active root.
 		MessageCenter_MyCopilotAndBuyCopilot copilots = Root<MessageCenter_MyCopilotAndBuyCopilot>("MessageCenter_MyCopilotAndBuyCopilot");
 		GameObject cGo = copilots.gameObject;
 		CopilotManagement management = Panel(cGo, "CopilotPanel").AddComponent<CopilotManagement>();
@@ -70,7 +70,7 @@ public static partial class Scenes
 		shop.RandomDialogObject = ui.transform.Find("RandomCopilotDialog").gameObject;   // the draw's price dialog (MenuGarageShop.cs)
 		shop.CopilotCharacterDialogView = CopilotDialog(cGo, "CopilotBuyDialog");
 
-		// job 23: tasks and announcements (UIController.taskPanelCtrl finds the one message center)
+		// tasks and announcements (UIController.taskPanelCtrl finds the one message center)
 		MessageCenter_AnnouncementAndMission tasks = Root<MessageCenter_AnnouncementAndMission>("MessageCenter_AnnouncementAndMission");
 		tasks.AnnouncementAndMissionPanel = Panel(tasks.gameObject, "AnnouncementAndMissionPanel");
 		tasks.gameObject.AddComponent<HttpService_GetAnnouncement>();

@@ -1,4 +1,4 @@
-// The QA scene: the authoring, QA and diagnostic tools (shared/jobs.md §E) that a developer's scene holds.
+// The QA scene: the authoring, QA and diagnostic tools that a developer's scene holds.
 using UnityEngine;
 
 public static partial class Scenes

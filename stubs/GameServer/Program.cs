@@ -1,5 +1,5 @@
 // Stand-in for the game's server (not the real server): an HttpListener on 127.0.0.1 that answers the
-// client's /index.php/api/... calls (shared/api.md §2.1) from one in-memory player seeded from data.json.
+// client's /index.php/api/... calls from one in-memory player seeded from data.json.
 using System.Collections.Specialized;
 using System.Globalization;
 using System.Net;

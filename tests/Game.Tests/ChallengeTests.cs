@@ -1,4 +1,4 @@
-// Career missions, rally and PK challenges from the Menu up to the race (shared/jobs.md jobs 24-29).
+// Career missions, rally and PK challenges from the Menu up to the race.
 // Each job ends where the Menu hands over to the Loading scene that loads "Game".
 using System.Linq;
 using System.Text.Json.Nodes;

@@ -1,4 +1,4 @@
-// Launch scene jobs (shared/jobs.md §A), run as the Player joins them, against the game server stand-in.
+// Launch scene jobs, run as the Player joins them, against the game server stand-in.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Menu and Loading scene jobs (shared/jobs.md §B, §C jobs 7, 8, 9, 18).
+// Menu and Loading scene jobs: start-up, daily gift and prizes, resume and re-check, first-pay page.
 using System;
 using System.Linq;
 using System.Text.Json.Nodes;

@@ -1,4 +1,4 @@
-// Game scene jobs (shared/jobs.md §D), run as the Player joins them, against the game server stand-in:
+// Game scene jobs, run as the Player joins them, against the game server stand-in:
 // each race is entered from the Menu as ChallengeTests enters it (mission map, rally, PK hall).
 using System.Linq;
 using System.Text.Json.Nodes;

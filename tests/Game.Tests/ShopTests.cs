@@ -1,4 +1,4 @@
-// Garage, car and shop jobs of the Menu (shared/jobs.md jobs 10-17, 19), run as the Player joins them.
+// Garage, car and shop jobs of the Menu, run as the Player joins them.
 using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;

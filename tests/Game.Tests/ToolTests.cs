@@ -1,4 +1,4 @@
-// Tool, QA and diagnostic jobs (shared/jobs.md §E, 38-42), run in the QA scene as the Player opens it.
+// Tool, QA and diagnostic jobs, run in the QA scene as the Player opens it.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Warehouse car parts, copilots, tasks and announcements of the Menu (shared/jobs.md jobs 20-23).
+// Warehouse car parts, copilots, tasks and announcements of the Menu.
 using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
