@@ -2,7 +2,7 @@ using UnityEngine;
 using static AppActions;
 using AppServices;
 
-public class HttpService_GetCarPartShopList1 : MonoBehaviour
+public class HttpService_GetCarPartShopList : MonoBehaviour
 {
 
     #region RallyItemlist
