@@ -75,6 +75,11 @@ public class BuyShopCopilotItemListController : MonoBehaviour {
 		mDisplayItemsCount = Mathf.RoundToInt(tClipRangeH/mItemHeight);
 		
 		dataList = list;
+		foreach(GameObject item in spwanItemsList)
+		{
+			Destroy(item);
+		}
+		spwanItemsList.Clear();
 		_isSpwaned = false;
 		spwan(20, ItemPrefabeObject,PrefabRandomItemObject);
 		
@@ -266,11 +271,6 @@ public class BuyShopCopilotItemListController : MonoBehaviour {
 			bool IsEqual  =	baseC.IsTypeEqualRandomAboutCopilot(myModel);
 					
 					
-			if(i < spwanItemsList.Count && hasItemComponent(spwanItemsList[i] as GameObject, IsEqual))
-			{
-				continue;
-			}
-			
 			if(IsEqual)
 			{
 				insObject = (GameObject)Instantiate(prefabeRandomObject);
@@ -307,27 +307,10 @@ public class BuyShopCopilotItemListController : MonoBehaviour {
 				child.gameObject.layer = insObject.layer;
 			}
 
-			if(i < spwanItemsList.Count)
-			{
-				Destroy(spwanItemsList[i] as GameObject);
-				spwanItemsList[i] = insObject;
-			}
-			else
-			{
-				spwanItemsList.Add(insObject);
-			}
+			spwanItemsList.Add(insObject);
 		}
 		
 		_isSpwaned = true;
-	}
-	
-	private bool hasItemComponent(GameObject obj, bool isRandom)
-	{
-		if(isRandom)
-		{
-			return obj.GetComponent<BuyShopCopilotRandomItem>() != null;
-		}
-		return obj.GetComponent<BuyShopCopilot>() != null;
 	}
 	
 	//生成备用的Item
