@@ -422,7 +422,7 @@ public class ChallengeTests
 		Touch.Click(Center + "AcceptChallengePanel", "OnCanCelButtonClick");
 		Touch.Native("UnityGameDelegate", "OnAcceptChallenge", others["id"].ToString());
 		Device.Until(() => Device.Text(Alert + "/mContent") == XMLTools.ReadItemText("MenuSceneStr/PKMatchCanNotInTip"), "the can-not-join alert");
-		// what the Game scene leaves when the creator's race result was sent (mGame.cs), then back to the Menu
+		// what the Game scene leaves when the creator's race result was sent (MyGame.cs), then back to the Menu
 		GameInfo.curCompititionPlayResultModel = MyModel.modelWithJsonString<CompititionMatchItemModel>(mine.ToJsonString());
 		AutoFade.LoadLevel(1, 0.5f, 1, Color.black);
 		Device.Until(() => Device.Text(Center + "WaitDialog/NoteLabelTitle") == XMLTools.ReadItemText("MenuSceneStr/WaitChallengeTitle"), "the waiting-for-challengers dialog");

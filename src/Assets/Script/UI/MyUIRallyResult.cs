@@ -485,11 +485,3 @@ public class MyUIRallyResult : MonoBehaviour {
 
 
 }
-
-public class MyUIResultItemProperty : MonoBehaviour
-{
-
-    public UISprite icon;
-    public UILabel label;
-    public UILabel name;
-}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MyUIResultItemProperty : MonoBehaviour
+{
+
+    public UISprite icon;
+    public UILabel label;
+    public UILabel name;
+}
