@@ -96,6 +96,26 @@ public class RaceTests
 		Assert.Equal(start.y, rocket.position.y, 2);
 	}
 
+	// The speed-line effect shows its lines one after another until each is shown, and a single line loops too.
+	[Fact]
+	public void SpeedLinesShowEachOfTheirLinesInTurn()
+	{
+		Device.Install();
+		foreach (int count in new[] { 1, 3 })
+		{
+			GameObject[] lines = Enumerable.Range(0, count).Select(i => new GameObject("line" + i)).ToArray();
+			foreach (GameObject line in lines) { line.AddComponent<Renderer>(); line.SetActive(false); }
+			GameObject effect = new GameObject("speedLines");
+			effect.SetActive(false);
+			SpaceMove move = effect.AddComponent<SpaceMove>();
+			move.allObejct = lines;
+			effect.SetActive(true);
+			Engine.RunFor(move.spaceTime * count + 0.1f);
+			Assert.All(lines, line => Assert.True(line.activeSelf));
+			Assert.Empty(Engine.Exceptions);
+		}
+	}
+
 	[Fact]
 	public void ACareerRaceEndsWhenTheOilRunsOutSendsTheResultAndShowsTheReward()
 	{

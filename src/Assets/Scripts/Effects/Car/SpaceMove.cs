@@ -101,12 +101,12 @@ public class SpaceMove : MonoBehaviour {
 		_curSetActiveTime+=Time.deltaTime;
 		if(_curSetActiveTime>=spaceTime){
 			_curSetActiveTime-=spaceTime;
-			_curSetActiveIndex++;
 
 			if(_curSetActiveIndex>=_totallWindNumber-1){
 				_isAllSetActive=true;
 				return ;
 			}
+			_curSetActiveIndex++;
 			allObejct[_curSetActiveIndex].SetActive(true);
 
 			if(isNeedUvMove==true){
